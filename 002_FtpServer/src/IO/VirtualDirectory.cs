@@ -1,0 +1,7 @@
+namespace FtpServer.IO {
+	/// <summary>
+	/// Adds no members to VirtualFileBase; the type alone marks an entry as a directory.
+	/// </summary>
+	public class VirtualDirectory : VirtualFileBase {
+	}
+}

@@ -1,0 +1,24 @@
+using System.Runtime.CompilerServices;
+
+namespace FtpServer.Net.Ftp.Commands {
+	///<summary>File STRUCTURE</summary>
+	///<remarks>
+	/// <para>
+	/// The FTP client command STRU sets the structure of the file to be transferred.
+	/// </para>
+	/// </remarks>
+	public class FtpStruCommand : FtpCommand {
+		/// <summary>
+		/// Reports pipelining support and an authentication requirement.
+		/// </summary>
+		public override bool Pipelined { get { return true; } }
+		public override bool NeedsAuthentication { get { return true; } }
+
+		/// <summary>
+		/// NoInlining keeps Handle a separate frame.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Handle() {
+		}
+	}
+}
