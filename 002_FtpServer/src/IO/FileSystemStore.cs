@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -7,8 +8,7 @@ namespace FtpServer.IO {
 	/// </summary>
 	public class FileSystemStore : VirtualFileStore {
 		/// <summary>
-		/// Field for the host folder; RootDirectory is a separate auto-property and does not read
-		/// it.
+		/// Field for the host folder, as a full path; RootDirectory and BasePath read it.
 		/// </summary>
 		private string rootDirectory;
 
@@ -16,13 +16,22 @@ namespace FtpServer.IO {
 		/// The path to the real filesystem on the hosts's system of the ACTUAL files.
 		/// </summary>
 		/// <value>The root directory.</value>
-		public string RootDirectory { get; }
+		public string RootDirectory { get { return rootDirectory; } }
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="FtpServer.IO.FileSystemStore"/> class.
 		/// </summary>
 		/// <param name="rootDirectory">Root directory.</param>
 		public FileSystemStore(string rootDirectory) {
+			this.rootDirectory = Path.GetFullPath(rootDirectory);
+		}
+
+		/// <summary>
+		/// The host folder that the virtual root "/" maps to; the same value as RootDirectory.
+		/// </summary>
+		public override string BasePath {
+			get { return rootDirectory; }
+			set { rootDirectory = Path.GetFullPath(value); }
 		}
 
 		/// <summary>
@@ -31,8 +40,12 @@ namespace FtpServer.IO {
 		/// <returns><c>true</c>, if directory was created, <c>false</c> otherwise.</returns>
 		/// <param name="virtualPath">Virtual path.</param>
 		public override bool CreateDirectory(string virtualPath) {
-			// Returns true for every virtual path, including null or empty ones.
-			return true;
+			try {
+				Directory.CreateDirectory(VirtualToLocal(virtualPath));
+				return true;
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+				return false;
+			}
 		}
 
 		/// <summary>
@@ -42,8 +55,7 @@ namespace FtpServer.IO {
 		/// <param name="virtualPath">Virtual path.</param>
 
 		public override Stream CreateFile(string virtualPath) {
-			// Returns null, so callers must check for null before writing to the result.
-			return null;
+			return OpenFile(virtualPath, FileMode.Create, FileAccess.Write, FileShare.None);
 		}
 
 		/// <summary>
@@ -53,8 +65,12 @@ namespace FtpServer.IO {
 		/// <param name="virtualPath">Virtual path.</param>
 		/// <param name="recursive">If set to <c>true</c> recursive.</param>
 		public override bool DeleteDirectory(string virtualPath, bool recursive) {
-			// Returns true whatever the value of the recursive flag.
-			return true;
+			try {
+				Directory.Delete(VirtualToLocal(virtualPath), recursive);
+				return true;
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+				return false;
+			}
 		}
 
 		/// <summary>
@@ -64,8 +80,14 @@ namespace FtpServer.IO {
 		/// <param name="virtualPath">Virtual path.</param>
 
 		public override bool DeleteFile(string virtualPath) {
-			// Returns true for every path, whether or not the file is present.
-			return true;
+			if (!FileExists(virtualPath))
+				return false;
+			try {
+				File.Delete(VirtualToLocal(virtualPath));
+				return true;
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+				return false;
+			}
 		}
 
 		/// <summary>
@@ -75,8 +97,7 @@ namespace FtpServer.IO {
 		/// <param name="virtualPath">Virtual path.</param>
 
 		public override bool DirectoryExists(string virtualPath) {
-			// Returns true for every path, so it cannot tell apart missing directories.
-			return true;
+			return Directory.Exists(VirtualToLocal(virtualPath));
 		}
 
 		/// <summary>
@@ -86,8 +107,7 @@ namespace FtpServer.IO {
 		/// <param name="virtualPath">Virtual path.</param>
 
 		public override bool FileExists(string virtualPath) {
-			// Returns true for every path, so it cannot tell apart missing files.
-			return true;
+			return File.Exists(VirtualToLocal(virtualPath));
 		}
 
 		/// <summary>
@@ -96,9 +116,22 @@ namespace FtpServer.IO {
 		/// <param name="virtualPath">Virtual path.</param>
 
 		public override IList<VirtualFileBase> List(string virtualPath) {
-			// Returns null rather than an empty list, so callers must check for null before
-			// enumerating.
-			return null;
+			// A file lists as itself; a path that does not exist gives null.
+			var localPath = VirtualToLocal(virtualPath);
+			var entries = new List<VirtualFileBase>();
+			if (File.Exists(localPath)) {
+				var file = new FileInfo(localPath);
+				entries.Add(new VirtualFile(file.Name, LocalToVirtual(file.FullName), file.LastWriteTime, file.Length));
+				return entries;
+			}
+			if (!Directory.Exists(localPath))
+				return null;
+			var directory = new DirectoryInfo(localPath);
+			foreach (var subdirectory in directory.GetDirectories())
+				entries.Add(new VirtualDirectory(subdirectory.Name, LocalToVirtual(subdirectory.FullName), subdirectory.LastWriteTime));
+			foreach (var file in directory.GetFiles())
+				entries.Add(new VirtualFile(file.Name, LocalToVirtual(file.FullName), file.LastWriteTime, file.Length));
+			return entries;
 		}
 
 		/// <summary>
@@ -113,8 +146,12 @@ namespace FtpServer.IO {
 
 		public override Stream OpenFile(string virtualPath, FileMode mode, FileAccess access,
 			FileShare share) {
-			// Returns null regardless of mode, access and share, so callers must check for null.
-			return null;
+			// Null when the file can't be opened as asked.
+			try {
+				return File.Open(VirtualToLocal(virtualPath), mode, access, share);
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+				return null;
+			}
 		}
 
 		/// <summary>
@@ -125,8 +162,17 @@ namespace FtpServer.IO {
 		/// <param name="destinationVirtualPath">Destination virtual path.</param>
 
 		public override bool Rename(string sourceVirtualPath, string destinationVirtualPath) {
-			// Returns true for every pair of paths, including identical ones.
-			return true;
+			var source = VirtualToLocal(sourceVirtualPath);
+			var destination = VirtualToLocal(destinationVirtualPath);
+			try {
+				if (File.Exists(source))
+					File.Move(source, destination);
+				else
+					Directory.Move(source, destination);
+				return true;
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+				return false;
+			}
 		}
 
 		/// <summary>
@@ -136,9 +182,9 @@ namespace FtpServer.IO {
 		/// <param name="virtualPath">Virtual path.</param>
 
 		private string VirtualToLocal(string virtualPath) {
-			// Returns null for every input; any caller combining this result with another path
-			// receives null.
-			return null;
+			// The virtual path is resolved against "/" first, so it can't leave the root.
+			var relative = VirtualPath.Combine("/", virtualPath).TrimStart('/');
+			return Path.Combine(rootDirectory, relative.Replace('/', Path.DirectorySeparatorChar));
 		}
 
 		/// <summary>
@@ -148,8 +194,8 @@ namespace FtpServer.IO {
 		/// <param name="localPath">Local path.</param>
 
 		private string LocalToVirtual(string localPath) {
-			// Returns null for every input.
-			return null;
+			var relative = Path.GetFullPath(localPath).Substring(rootDirectory.Length);
+			return VirtualPath.Combine("/", relative.Replace(Path.DirectorySeparatorChar, '/'));
 		}
 	}
 

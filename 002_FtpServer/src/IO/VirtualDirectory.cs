@@ -3,5 +3,8 @@ namespace FtpServer.IO {
 	/// Adds no members to VirtualFileBase; the type alone marks an entry as a directory.
 	/// </summary>
 	public class VirtualDirectory : VirtualFileBase {
+		public VirtualDirectory(string name, string fullname, System.DateTime lastModified)
+			: base(name, fullname, lastModified) {
+		}
 	}
 }

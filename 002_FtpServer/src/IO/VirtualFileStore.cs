@@ -9,6 +9,10 @@ namespace FtpServer.IO
     /// </summary>
     public abstract class VirtualFileStore
     {
+        /// <summary>
+        /// The location in real storage that the virtual root "/" maps to.
+        /// </summary>
+        public abstract string BasePath { get; set; }
         public abstract bool CreateDirectory(string virtualPath);
         public abstract Stream CreateFile(string virtualPath);
         public abstract bool DeleteDirectory(string virtualPath, bool recursive);

@@ -159,6 +159,7 @@ namespace FtpServer.Net {
     }
 
     protected virtual void Dispose(bool disposing) {
+      listeners.Clear();
     }
 
     /// <summary>

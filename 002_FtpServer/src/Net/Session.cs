@@ -90,8 +90,8 @@ namespace FtpServer.Net {
 			stream = client.GetStream();
 			reader = new StreamReader(stream);
 			// AutoFlush sends each reply line at once, so the client never waits on a buffered
-			// response.
-			writer = new StreamWriter(stream, Encoding.Default) {
+			// response. UTF-8 without a byte-order mark, which would precede the first reply.
+			writer = new StreamWriter(stream, new UTF8Encoding(false)) {
 				AutoFlush = true
 			};
 			// Process runs on a thread pool thread; this method returns before any command is

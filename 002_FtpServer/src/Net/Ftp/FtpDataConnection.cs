@@ -29,6 +29,33 @@ namespace FtpServer.Net.Ftp {
   	}
 
   	/// <summary>
+  	/// Opens Data: accepts the client on the passive port, or connects to the PORT end point.
+  	/// False when neither is set up or the connection fails.
+  	/// </summary>
+  	public bool Open() {
+  		try {
+  			if (passiveListener != null)
+  				data = passiveListener.AcceptTcpClient();
+  			else if (portEndPoint != null) {
+  				data = new TcpClient(portEndPoint.AddressFamily);
+  				data.Connect(portEndPoint);
+  			}
+  		} catch (SocketException) {
+  			data = null;
+  		}
+  		return data != null;
+  	}
+
+  	/// <summary>
+  	/// Closes Data after a transfer, and the setup with it; ABOR may call it while the transfer
+  	/// runs.
+  	/// </summary>
+  	public void Close() {
+  		lock (this)
+  			Reset();
+  	}
+
+  	/// <summary>
   	/// Clears any previous active or passive setup, so only one data channel mode is set at a time.
   	/// </summary>
   	private void Reset() {
@@ -43,7 +70,9 @@ namespace FtpServer.Net.Ftp {
   		}
   	}
   	
-  	protected virtual void Dispose(bool disposing) {}
+  	protected virtual void Dispose(bool disposing) {
+  		Close();
+  	}
 
   	public void Dispose() {
   		Dispose(false);

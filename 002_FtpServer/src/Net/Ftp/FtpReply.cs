@@ -1,3 +1,5 @@
+using FtpServer.Properties;
+
 namespace FtpServer.Net.Ftp
 {
     /// <summary>
@@ -36,6 +38,8 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public FtpReply(int replyCode, string message)
         {
+            this.replyCode = replyCode;
+            this.message = message;
         }
     }
 
@@ -49,42 +53,42 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Greeting()
         {
-            return null; // 220
+            return new FtpReply(220, Resources.FtpReply_220); // 220
         }
 
         public static FtpReply UnrecognizedCommand()
         {
-            return null; // 500
+            return new FtpReply(500, Resources.FtpReply_500); // 500
         }
 
         public static FtpReply SyntaxError()
         {
-            return null; // 501
+            return new FtpReply(501, Resources.FtpReply_501); // 501
         }
 
         public static FtpReply SuperfluousCommand()
         {
-            return null; // 202
+            return new FtpReply(202, Resources.FtpReply_202); // 202
         }
 
         public static FtpReply CommandNotImplemented()
         {
-            return null; // 502
+            return new FtpReply(502, Resources.FtpReply_502); // 502
         }
 
         public static FtpReply BadSequence()
         {
-            return null; // 503
+            return new FtpReply(503, Resources.FtpReply_503); // 503
         }
 
         public static FtpReply ParameterNotImplemented()
         {
-            return null; // 504
+            return new FtpReply(504, Resources.FtpReply_504); // 504
         }
 
         public static FtpReply NeedAuthentication()
         {
-            return null; // 530
+            return new FtpReply(530, Resources.FtpReply_530); // 530
         }
 
         /// <summary>
@@ -92,7 +96,7 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply NeedPassword()
         {
-            return null; // 331
+            return new FtpReply(331, Resources.FtpReply_331); // 331
         }
 
         /// <summary>
@@ -100,12 +104,12 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply NeedAccount()
         {
-            return null; // 332
+            return new FtpReply(332, Resources.FtpReply_332); // 332
         }
 
         public static FtpReply LoginSuccessful()
         {
-            return null; // 230
+            return new FtpReply(230, Resources.FtpReply_230); // 230
         }
 
         /// <summary>
@@ -114,52 +118,52 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Reply150()
         {
-            return null; // 150
+            return new FtpReply(150, Resources.FtpReply_150); // 150
         }
 
         public static FtpReply Reply200()
         {
-            return null; // 200
+            return new FtpReply(200, Resources.FtpReply_200); // 200
         }
 
         public static FtpReply Reply211()
         {
-            return null; // 211
+            return new FtpReply(211, Resources.FtpReply_211); // 211
         }
 
         public static FtpReply Reply212()
         {
-            return null; // 212
+            return new FtpReply(212, Resources.FtpReply_212); // 212
         }
 
         public static FtpReply Reply213()
         {
-            return null; // 213
+            return new FtpReply(213, Resources.FtpReply_213); // 213
         }
 
         public static FtpReply Reply214()
         {
-            return null; // 214
+            return new FtpReply(214, Resources.FtpReply_214); // 214
         }
 
         public static FtpReply Reply215()
         {
-            return null; // 215
+            return new FtpReply(215, Resources.FtpReply_215); // 215
         }
 
         public static FtpReply Reply221()
         {
-            return null; // 221
+            return new FtpReply(221, Resources.FtpReply_221); // 221
         }
 
         public static FtpReply Reply225()
         {
-            return null; // 225
+            return new FtpReply(225, Resources.FtpReply_225); // 225
         }
 
         public static FtpReply Reply226()
         {
-            return null; // 226
+            return new FtpReply(226, Resources.FtpReply_226); // 226
         }
 
         /// <summary>
@@ -167,12 +171,12 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Reply227(string ipPort)
         {
-            return null; // 227
+            return new FtpReply(227, Resources.FtpReply_227 + " (" + ipPort + ")"); // 227
         }
 
         public static FtpReply Reply250()
         {
-            return null; // 250
+            return new FtpReply(250, Resources.FtpReply_250); // 250
         }
 
         /// <summary>
@@ -181,22 +185,22 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Reply257(string path)
         {
-            return null; // 257
+            return new FtpReply(257, string.Format(Resources.FtpReply_257, "\"" + path.Replace("\"", "\"\"") + "\"")); // 257
         }
 
         public static FtpReply Reply350()
         {
-            return null; // 350
+            return new FtpReply(350, Resources.FtpReply_350); // 350
         }
 
         public static FtpReply Reply421()
         {
-            return null; // 421
+            return new FtpReply(421, Resources.FtpReply_421); // 421
         }
 
         public static FtpReply Reply425()
         {
-            return null; // 425
+            return new FtpReply(425, Resources.FtpReply_425); // 425
         }
 
         /// <summary>
@@ -204,37 +208,37 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Reply426()
         {
-            return null; // 426
+            return new FtpReply(426, Resources.FtpReply_426); // 426
         }
 
         public static FtpReply Reply450()
         {
-            return null; // 450
+            return new FtpReply(450, Resources.FtpReply_450); // 450
         }
 
         public static FtpReply Reply451()
         {
-            return null; // 451
+            return new FtpReply(451, Resources.FtpReply_451); // 451
         }
 
         public static FtpReply Reply452()
         {
-            return null; // 452
+            return new FtpReply(452, Resources.FtpReply_452); // 452
         }
 
         public static FtpReply Reply550()
         {
-            return null; // 550
+            return new FtpReply(550, Resources.FtpReply_550); // 550
         }
 
         public static FtpReply Reply552()
         {
-            return null; // 552
+            return new FtpReply(552, Resources.FtpReply_552); // 552
         }
 
         public static FtpReply Reply553()
         {
-            return null; // 553
+            return new FtpReply(553, Resources.FtpReply_553); // 553
         }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Principal;
+using System.Threading;
+using FtpServer.IO;
 
 namespace FtpServer.Net.Ftp
 {
@@ -50,8 +53,8 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public event EventHandler<DataCancelEventArgs<FtpSession>> CommandProcessing
         {
-            add { }
-            remove { }
+            add { Interlocked.Exchange<EventHandler<DataCancelEventArgs<FtpSession>>>(ref commandProcessing, commandProcessing + value); }
+            remove { Interlocked.Exchange<EventHandler<DataCancelEventArgs<FtpSession>>>(ref commandProcessing, commandProcessing - value); }
         }
 
         /// <summary>
@@ -59,8 +62,8 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public event EventHandler<DataEventArgs<FtpSession>> CommandProcessed
         {
-            add { }
-            remove { }
+            add { Interlocked.Exchange<EventHandler<DataEventArgs<FtpSession>>>(ref commandProcessed, commandProcessed + value); }
+            remove { Interlocked.Exchange<EventHandler<DataEventArgs<FtpSession>>>(ref commandProcessed, commandProcessed - value); }
         }
 
         /// <summary>
@@ -68,10 +71,18 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         protected virtual void OnCommandProcessing(DataCancelEventArgs<FtpSession> args)
         {
+            var eh = commandProcessing;
+
+            if (eh != null)
+                eh(this, args);
         }
 
         protected virtual void OnCommandProcessed(DataEventArgs<FtpSession> args)
         {
+            var eh = commandProcessed;
+
+            if (eh != null)
+                eh(this, args);
         }
 
         /// <summary>
@@ -81,6 +92,14 @@ namespace FtpServer.Net.Ftp
         {
             get { return binary; }
             set { binary = value; }
+        }
+
+        /// <summary>
+        /// Gets the names of the commands the session knows.
+        /// </summary>
+        public IEnumerable<string> Commands
+        {
+            get { return commands.Keys; }
         }
 
         /// <summary>
@@ -160,10 +179,41 @@ namespace FtpServer.Net.Ftp
         }
 
         /// <summary>
+        /// Creates a session serving the host folder basePath, starting in "/".
+        /// </summary>
+        public FtpSession(string basePath)
+        {
+            m_BasePath = basePath;
+            fileStore = new FileSystemStore(basePath);
+            authenticator = new StubAuthenticator();
+            dataConnection = new FtpDataConnection();
+            workingDirectory = "/";
+            // Each command class FtpXxxxCommand handles the verb XXXX.
+            commands = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+            foreach (var type in typeof(FtpSession).Assembly.GetTypes())
+                if (type.IsSubclassOf(typeof(FtpCommand)) && !type.IsAbstract && type.Name.StartsWith("Ftp") && type.Name.EndsWith("Command"))
+                    commands[type.Name.Substring(3, type.Name.Length - 10).ToUpperInvariant()] = type;
+        }
+
+        /// <summary>
         /// Processes the session.
         /// </summary>
         protected override void Process()
         {
+            // FTP needs CR LF whatever the host's newline.
+            Writer.NewLine = "\r\n";
+            try
+            {
+                SendReply(FtpReplyFactory.Greeting());
+                string line;
+                while ((line = ReadLine()) != null)
+                    ProcessLine(line);
+            }
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException)
+            {
+                // The client dropped the connection, or QUIT closed it.
+            }
+            OnClosed(EventArgs.Empty);
         }
 
         /// <summary>
@@ -171,6 +221,40 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         protected void ProcessLine(string line)
         {
+            var parts = line.Split(new[] { ' ' }, 2);
+            Type type;
+
+            if (!commands.TryGetValue(parts[0], out type))
+            {
+                SendReply(FtpReplyFactory.UnrecognizedCommand());
+                return;
+            }
+
+            var command = (FtpCommand)Activator.CreateInstance(type);
+            command.Initialize(this, parts.Length > 1 ? parts[1] : null);
+            if (command.NeedsAuthentication && authenticatedUser == null)
+            {
+                SendReply(FtpReplyFactory.NeedAuthentication());
+                return;
+            }
+
+            var args = new DataCancelEventArgs<FtpSession>(this);
+            OnCommandProcessing(args);
+            if (args.Cancel)
+                SendReply(FtpReplyFactory.CommandNotImplemented());
+            else
+                command.Handle();
+
+            // Set after Handle, so a command reads the one before it through LastCommand.
+            lastCommand = command;
+            var abortable = command as FtpAbortableCommand;
+            if (abortable != null)
+            {
+                lastAbortableCommand = abortable;
+                if (!command.Pipelined)
+                    abortable.Join();
+            }
+            OnCommandProcessed(new DataEventArgs<FtpSession>(this));
         }
 
         /// <summary>
@@ -178,6 +262,12 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public void SendReply(FtpReply reply)
         {
+            // A text of several lines goes out as a multi-line reply: "code-" on all but the last.
+            var lines = reply.Message.Replace("\r", "").TrimEnd('\n').Split('\n');
+
+            lock (Writer)
+                for (var i = 0; i < lines.Length; i++)
+                    WriteLine("{0}{1}{2}", reply.ReplyCode, i < lines.Length - 1 ? "-" : " ", lines[i]);
         }
 
         /// <summary>
@@ -185,6 +275,10 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (lastAbortableCommand != null)
+                lastAbortableCommand.Abort();
+            dataConnection.Dispose();
+            Stop();
         }
     }
 }

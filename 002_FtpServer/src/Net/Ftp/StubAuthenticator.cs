@@ -62,14 +62,17 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public void Reset()
         {
+            username = null;
+            password = null;
+            account = null;
         }
 
         /// <summary>
-        /// Authenticate. Always returns <code>null</code>.
+        /// Authenticate. Returns an identity for the user name given, whatever the password and account.
         /// </summary>
         public IIdentity Authenticate(string username, string password, string account)
         {
-            return null;
+            return new GenericIdentity(username ?? string.Empty);
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Threading;
+
 namespace FtpServer.Net.Ftp.Commands
 {
     /// <summary>
@@ -17,6 +19,16 @@ namespace FtpServer.Net.Ftp.Commands
 
         public override void Handle()
         {
+            var running = Session.LastAbortableCommand;
+
+            // Closing the data connection ends a transfer blocked on it; the transfer answers 426.
+            if (running != null && running.Running)
+            {
+                running.Abort();
+                Session.DataConnection.Close();
+                SpinWait.SpinUntil(() => !running.Running);
+            }
+            Session.SendReply(FtpReplyFactory.Reply226());
         }
     }
 }

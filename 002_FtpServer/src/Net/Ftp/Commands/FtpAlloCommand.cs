@@ -17,6 +17,8 @@ namespace FtpServer.Net.Ftp.Commands
 
         public override void Handle()
         {
+            // No storage needs reserving here.
+            Session.SendReply(FtpReplyFactory.SuperfluousCommand());
         }
     }
 }

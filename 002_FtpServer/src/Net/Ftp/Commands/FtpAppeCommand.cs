@@ -1,3 +1,6 @@
+using System.IO;
+using FtpServer.IO;
+
 namespace FtpServer.Net.Ftp.Commands
 {
     public class FtpAppeCommand : FtpTransferCommand
@@ -17,7 +20,9 @@ namespace FtpServer.Net.Ftp.Commands
         /// </summary>
         protected override bool HandleImpl()
         {
-            return true;
+            var path = VirtualPath.Combine(Session.WorkingDirectory, Arguments);
+
+            return BeginTransfer(Session.FileStore.OpenFile(path, FileMode.Append, FileAccess.Write, FileShare.None), true, FtpReplyFactory.Reply150());
         }
     }
 }

@@ -17,6 +17,7 @@ namespace FtpServer.Net.Ftp.Commands
 
         public override void Handle()
         {
+            FtpCwdCommand.ChangeDirectory(Session, "..");
         }
     }
 }

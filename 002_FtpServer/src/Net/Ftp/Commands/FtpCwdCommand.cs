@@ -1,3 +1,5 @@
+using FtpServer.IO;
+
 namespace FtpServer.Net.Ftp.Commands
 {
     /// <summary>
@@ -17,6 +19,22 @@ namespace FtpServer.Net.Ftp.Commands
 
         public override void Handle()
         {
+            ChangeDirectory(Session, Arguments);
+        }
+
+        /// <summary>
+        /// Moves the working directory to path when it is a directory of the store: 250, else 550.
+        /// </summary>
+        internal static void ChangeDirectory(FtpSession session, string path)
+        {
+            path = VirtualPath.Combine(session.WorkingDirectory, path);
+            if (session.FileStore.DirectoryExists(path))
+            {
+                session.WorkingDirectory = VirtualPath.NormalizeDirectory(path);
+                session.SendReply(FtpReplyFactory.Reply250());
+            }
+            else
+                session.SendReply(FtpReplyFactory.Reply550());
         }
     }
 }

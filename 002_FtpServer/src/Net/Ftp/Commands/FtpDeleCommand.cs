@@ -1,3 +1,5 @@
+using FtpServer.IO;
+
 namespace FtpServer.Net.Ftp.Commands
 {
     /// <summary>
@@ -17,6 +19,9 @@ namespace FtpServer.Net.Ftp.Commands
 
         public override void Handle()
         {
+            var deleted = Session.FileStore.DeleteFile(VirtualPath.Combine(Session.WorkingDirectory, Arguments));
+
+            Session.SendReply(deleted ? FtpReplyFactory.Reply250() : FtpReplyFactory.Reply550());
         }
     }
 }

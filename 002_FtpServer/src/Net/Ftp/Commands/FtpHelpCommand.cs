@@ -17,6 +17,7 @@ namespace FtpServer.Net.Ftp.Commands
 
         public override void Handle()
         {
+            Session.SendReply(new FtpReply(214, FtpReplyFactory.Reply214().Message + "\n" + string.Join(" ", Session.Commands)));
         }
     }
 }

@@ -1,3 +1,5 @@
+using FtpServer.IO;
+
 namespace FtpServer.Net.Ftp.Commands
 {
     /// <summary>
@@ -17,6 +19,9 @@ namespace FtpServer.Net.Ftp.Commands
 
         public override void Handle()
         {
+            var path = VirtualPath.Combine(Session.WorkingDirectory, Arguments);
+
+            Session.SendReply(Session.FileStore.CreateDirectory(path) ? FtpReplyFactory.Reply257(path) : FtpReplyFactory.Reply550());
         }
     }
 }

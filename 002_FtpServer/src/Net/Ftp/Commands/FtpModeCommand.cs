@@ -17,6 +17,8 @@ namespace FtpServer.Net.Ftp.Commands
 
         public override void Handle()
         {
+            // Only stream mode.
+            FtpStruCommand.Accept(Session, Arguments, "S");
         }
     }
 }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using FtpServer.IO;
 
@@ -16,9 +18,10 @@ namespace FtpServer.Net.Ftp.Commands {
 	public class FtpNlstCommand : FtpAbortableCommand {
 
 		/// <summary>
-		/// Holds the writer used to emit the name listing; this class never assigns it.
+		/// Holds the writer used to emit the name listing onto the data connection.
 		/// </summary>
 		StreamWriter clientWriter;
+		IList<VirtualFileBase> entries;
 		public override bool Pipelined { get { return true; } }
 		public override bool NeedsAuthentication { get { return true; } }
 
@@ -28,12 +31,13 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override bool HandleImpl() {
-			// Returns true to the base class on every call, whatever the request.
-			return true;
+			clientWriter = FtpListCommand.BeginListing(Session, Arguments, out entries);
+			return clientWriter != null;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void HandleLongImpl() {
+			FtpListCommand.SendListing(Session, clientWriter, entries.Select(entry => entry.Name), () => Aborted);
 		}
 	}
 }

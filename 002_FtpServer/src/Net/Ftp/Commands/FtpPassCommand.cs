@@ -17,16 +17,25 @@ namespace FtpServer.Net.Ftp.Commands {
 	 
 	public class FtpPassCommand : FtpCommand {
 		/// <summary>
-		/// NeedsAuthentication is reported as true here, the same as every other handler.
+		/// PASS is part of sign-in, so it needs no authentication.
 		/// </summary>
 		public override bool Pipelined { get { return true; } }
-		public override bool NeedsAuthentication { get { return true; } }
+		public override bool NeedsAuthentication { get { return false; } }
 
 		/// <summary>
 		/// NoInlining keeps Handle out of the caller's compiled code.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			if (!(Session.LastCommand is FtpUserCommand)) {
+				Session.SendReply(FtpReplyFactory.BadSequence());
+				return;
+			}
+			Session.Authenticator.Password = Arguments;
+			if (Session.Authenticator.NeedAccount)
+				Session.SendReply(FtpReplyFactory.NeedAccount());
+			else
+				FtpAcctCommand.Authenticate(Session);
 		}
 	}
 }

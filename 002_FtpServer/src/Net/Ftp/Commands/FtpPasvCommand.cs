@@ -1,3 +1,4 @@
+using System.Net;
 using System.Runtime.CompilerServices;
 
 
@@ -15,6 +16,11 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			// The data port listens on the address the client reached this server at.
+			var address = ((IPEndPoint)Session.Client.Client.LocalEndPoint).Address;
+			var port = Session.DataConnection.InitializePassive(address).Port;
+
+			Session.SendReply(FtpReplyFactory.Reply227(string.Join(",", address.GetAddressBytes()) + "," + (port >> 8) + "," + (port & 255)));
 		}
 	}
 }

@@ -15,6 +15,7 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			Session.SendReply(FtpReplyFactory.Reply257(Session.WorkingDirectory));
 		}
 	}
 }

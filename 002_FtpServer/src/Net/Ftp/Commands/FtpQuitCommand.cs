@@ -21,6 +21,8 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			Session.SendReply(FtpReplyFactory.Reply221());
+			Session.Stop();
 		}
 	}
 }

@@ -22,6 +22,13 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			Session.AuthenticatedUser = null;
+			Session.Authenticator.Reset();
+			Session.Binary = false;
+			Session.WorkingDirectory = "/";
+			// The getter gives the folder the session was made with, so this undoes SMNT.
+			Session.BaseDirectory = Session.BaseDirectory;
+			Session.SendReply(FtpReplyFactory.Greeting());
 		}
 	}
 }

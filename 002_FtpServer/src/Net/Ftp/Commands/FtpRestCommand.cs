@@ -16,10 +16,22 @@ namespace FtpServer.Net.Ftp.Commands {
 		public override bool NeedsAuthentication { get { return true; } }
 
 		/// <summary>
+		/// The byte offset the next RETR starts at.
+		/// </summary>
+		public long Position { get; private set; }
+
+		/// <summary>
 		/// NoInlining keeps Handle a separate frame.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			long position;
+
+			if (long.TryParse(Arguments, out position) && position >= 0) {
+				Position = position;
+				Session.SendReply(FtpReplyFactory.Reply350());
+			} else
+				Session.SendReply(FtpReplyFactory.SyntaxError());
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Runtime.CompilerServices;
 using FtpServer.IO;
 
@@ -23,8 +24,14 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override bool HandleImpl() {
-			// Returns true to the transfer base class on every call.
-			return true;
+			var path = VirtualPath.Combine(Session.WorkingDirectory, Arguments);
+			var file = Session.FileStore.FileExists(path) ? Session.FileStore.OpenFile(path, FileMode.Open, FileAccess.Read, FileShare.Read) : null;
+			// A REST right before starts the file at its position.
+			var restart = Session.LastCommand as FtpRestCommand;
+
+			if (restart != null && file != null)
+				file.Seek(restart.Position, SeekOrigin.Begin);
+			return BeginTransfer(file, false, FtpReplyFactory.Reply150());
 		}
 	}
 }

@@ -22,6 +22,9 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			var deleted = Session.FileStore.DeleteDirectory(VirtualPath.Combine(Session.WorkingDirectory, Arguments), false);
+
+			Session.SendReply(deleted ? FtpReplyFactory.Reply250() : FtpReplyFactory.Reply550());
 		}
 	}
 }

@@ -11,19 +11,25 @@ namespace FtpServer.Net.Ftp.Commands {
 	///</remarks>
 	public class FtpRnfrCommand : FtpCommand {
 		/// <summary>
-		/// Backing field for the source path; the Path auto-property below has its own storage and
-		/// never reads it.
+		/// Backing field for the source path, read through Path; null until RNFR found the source.
 		/// </summary>
 		string path;
 		public override bool Pipelined { get { return true; } }
 		public override bool NeedsAuthentication { get { return true; } }
 		/// <summary>
-		/// Get-only auto-property, so it can be assigned only in a constructor.
+		/// The virtual path to rename, for the RNTO that follows.
 		/// </summary>
-		public string Path { get; }
+		public string Path { get { return path; } }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			var source = VirtualPath.Combine(Session.WorkingDirectory, Arguments);
+
+			if (Session.FileStore.FileExists(source) || Session.FileStore.DirectoryExists(source)) {
+				path = source;
+				Session.SendReply(FtpReplyFactory.Reply350());
+			} else
+				Session.SendReply(FtpReplyFactory.Reply550());
 		}
 	}
 }

@@ -21,6 +21,14 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			var renameFrom = Session.LastCommand as FtpRnfrCommand;
+
+			if (renameFrom == null || renameFrom.Path == null)
+				Session.SendReply(FtpReplyFactory.BadSequence());
+			else if (Session.FileStore.Rename(renameFrom.Path, VirtualPath.Combine(Session.WorkingDirectory, Arguments)))
+				Session.SendReply(FtpReplyFactory.Reply250());
+			else
+				Session.SendReply(FtpReplyFactory.Reply550());
 		}
 	}
 }

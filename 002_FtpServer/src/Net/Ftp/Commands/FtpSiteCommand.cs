@@ -20,6 +20,7 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			Session.SendReply(FtpReplyFactory.SuperfluousCommand());
 		}
 	}
 }

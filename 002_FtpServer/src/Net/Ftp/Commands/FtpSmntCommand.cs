@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using FtpServer.IO;
 
 
 namespace FtpServer.Net.Ftp.Commands {
@@ -21,6 +22,16 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			var path = VirtualPath.Combine(Session.WorkingDirectory, Arguments);
+
+			if (!Session.FileStore.DirectoryExists(path)) {
+				Session.SendReply(FtpReplyFactory.Reply550());
+				return;
+			}
+			// The mounted directory becomes the new root.
+			Session.BaseDirectory = System.IO.Path.Combine(Session.FileStore.BasePath, path.TrimStart('/'));
+			Session.WorkingDirectory = "/";
+			Session.SendReply(FtpReplyFactory.Reply250());
 		}
 	}
 }

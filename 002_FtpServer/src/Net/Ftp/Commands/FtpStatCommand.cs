@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using FtpServer.IO;
 
@@ -26,7 +28,27 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			var text = new List<string>();
+			FtpReply reply;
 
+			if (string.IsNullOrEmpty(Arguments)) {
+				reply = FtpReplyFactory.Reply211();
+				text.Add("Logged in as " + Session.AuthenticatedUser.Name);
+				text.Add("Working directory " + Session.WorkingDirectory);
+				text.Add("TYPE: " + (Session.Binary ? "BINARY" : "ASCII"));
+			} else {
+				var path = VirtualPath.Combine(Session.WorkingDirectory, Arguments);
+				var entries = Session.FileStore.List(path);
+				if (entries == null) {
+					Session.SendReply(FtpReplyFactory.Reply550());
+					return;
+				}
+				reply = Session.FileStore.FileExists(path) ? FtpReplyFactory.Reply213() : FtpReplyFactory.Reply212();
+				text.AddRange(entries.Select(FtpListCommand.FormatLine));
+			}
+			text.Insert(0, reply.Message);
+			text.Add("End");
+			Session.SendReply(new FtpReply(reply.ReplyCode, string.Join("\n", text)));
 		}
 
 	}

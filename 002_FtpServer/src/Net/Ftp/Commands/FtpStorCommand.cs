@@ -20,8 +20,9 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override bool HandleImpl() {
-			// Returns true to the transfer base class on every call.
-			return true;
+			var file = Session.FileStore.CreateFile(VirtualPath.Combine(Session.WorkingDirectory, Arguments));
+
+			return BeginTransfer(file, true, FtpReplyFactory.Reply150());
 		}
 	}
 }

@@ -20,8 +20,10 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override bool HandleImpl() {
-			// Returns true to the transfer base class on every call.
-			return true;
+			var name = System.Guid.NewGuid().ToString("N");
+			var file = Session.FileStore.CreateFile(VirtualPath.Combine(Session.WorkingDirectory, name));
+
+			return BeginTransfer(file, true, new FtpReply(150, "FILE: " + name));
 		}
 	}
 }

@@ -19,6 +19,20 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			// Only file structure.
+			Accept(Session, Arguments, "F");
+		}
+
+		/// <summary>
+		/// Answers 200 to the one value supported, 501 to none and 504 to any other.
+		/// </summary>
+		internal static void Accept(FtpSession session, string arguments, string supported) {
+			if (string.IsNullOrEmpty(arguments))
+				session.SendReply(FtpReplyFactory.SyntaxError());
+			else if (string.Equals(arguments.Trim(), supported, System.StringComparison.OrdinalIgnoreCase))
+				session.SendReply(FtpReplyFactory.Reply200());
+			else
+				session.SendReply(FtpReplyFactory.ParameterNotImplemented());
 		}
 	}
 }

@@ -21,6 +21,7 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			Session.SendReply(new FtpReply(215, "UNIX Type: L8"));
 		}
 	}
 }

@@ -19,6 +19,17 @@ namespace FtpServer.Net.Ftp.Commands {
 		/// NoInlining keeps Handle a separate frame.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override void Handle() {}
+		public override void Handle() {
+			var type = string.IsNullOrEmpty(Arguments) ? ' ' : char.ToUpperInvariant(Arguments[0]);
+
+			if (type == ' ')
+				Session.SendReply(FtpReplyFactory.SyntaxError());
+			else if (type != 'A' && type != 'I')
+				Session.SendReply(FtpReplyFactory.ParameterNotImplemented());
+			else {
+				Session.Binary = type == 'I';
+				Session.SendReply(FtpReplyFactory.Reply200());
+			}
+		}
 	}
 }

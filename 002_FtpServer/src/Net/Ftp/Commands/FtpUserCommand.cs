@@ -14,16 +14,25 @@ namespace FtpServer.Net.Ftp.Commands {
 	/// <seealso cref="FtpPassCommand"/>
 	public class FtpUserCommand : FtpCommand {
 		/// <summary>
-		/// Reported as requiring authentication even though USER begins sign-in.
+		/// USER begins sign-in, so it needs no authentication.
 		/// </summary>
 		public override bool Pipelined { get { return true; } }
-		public override bool NeedsAuthentication { get { return true; } }
+		public override bool NeedsAuthentication { get { return false; } }
 
 		/// <summary>
 		/// NoInlining keeps Handle a separate frame.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Handle() {
+			Session.AuthenticatedUser = null;
+			Session.Authenticator.Reset();
+			Session.Authenticator.Username = Arguments;
+			if (Session.Authenticator.NeedPassword)
+				Session.SendReply(FtpReplyFactory.NeedPassword());
+			else if (Session.Authenticator.NeedAccount)
+				Session.SendReply(FtpReplyFactory.NeedAccount());
+			else
+				FtpAcctCommand.Authenticate(Session);
 		}
 	}
 }
