@@ -2,7 +2,11 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
 using System.Xml;
 using System.Xml.Schema;
 using System.Runtime.CompilerServices;
@@ -37,6 +41,9 @@ namespace Ion.FirmwareUpdate
             [MethodImpl(MethodImplOptions.NoInlining)]
             public FwErrorInfo(FirmwareInstallCode InCode, string InCodeSupplementValue, string InErrorMessage)
             {
+                m_Code = InCode;
+                m_CodeSupplementValue = InCodeSupplementValue;
+                m_ErrorMessage = InErrorMessage;
             }
             /// <summary>Gets or sets the code assocated with the error</summary>
             public FirmwareInstallCode Code
@@ -45,33 +52,33 @@ namespace Ion.FirmwareUpdate
                 // success. The hundreds digit gives the stage, for example -300 and 300/301 for
                 // file copy, or -600 and 600/601 for slave installs.
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get { return default(FirmwareInstallCode); }
+                get { return m_Code; }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set { }
+                set { m_Code = value; }
             }
             /// <summary>Gets or sets if needed, a supplemental value for the error code</summary>
             public string CodeSupplementValue
             {
                 // Extra detail that qualifies Code. It may be null when the code needs none.
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get { return null; }
+                get { return m_CodeSupplementValue; }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set { }
+                set { m_CodeSupplementValue = value; }
             }
             /// <summary>Gets or sets an error description associated with the error</summary>
             public string ErrorMessage
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get { return null; }
+                get { return m_ErrorMessage; }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set { }
+                set { m_ErrorMessage = value; }
             }
             /// <summary>A string representation of the values found in this object</summary>
             /// <returns>A <see cref="string"/> containing the values found in this object</returns>
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override string ToString()
             {
-                return null;
+                return string.Format("{0} ({1}) {2}: {3}", (int)m_Code, m_Code, m_CodeSupplementValue, m_ErrorMessage);
             }
         }
 
@@ -342,6 +349,12 @@ namespace Ion.FirmwareUpdate
         /// <summary>An error holding any errors that occured during firmware validation
         /// and compatibility checking</summary>
         protected List<FwErrorInfo> m_LastError = null;
+        /// <summary>The files added to an archive being written, by install path, until Close reads them</summary>
+        private Dictionary<string, string> m_SourceFiles = new Dictionary<string, string>();
+        /// <summary>The archive format this class writes</summary>
+        private const uint ArchiveFormat = 1;
+        /// <summary>The embedded XSD schema of the description document</summary>
+        private const string SchemaResourceName = "Ion.FirmwareUpdate.FirmwareArchive.xsd";
         #endregion
 
         #region Methods
@@ -350,75 +363,75 @@ namespace Ion.FirmwareUpdate
         public bool IsValid
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return true; }
+            get { return m_ValidArchive; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { m_ValidArchive = value; }
         }
         /// <summary>Gets the archive format version of the firmware archive</summary>
         public uint FormatVersion
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0u; }
+            get { return m_ArchiveHeader.ArchiveFormatVersion; }
         }
         /// <summary>Gets the original name of the archive file</summary>
         public string OriginalName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.OriginalArchiveName; }
         }
         /// <summary>Gets the creation date/time of the firmware archive</summary>
         public DateTime CreationDataTime
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return default(DateTime); }
+            get { return m_ArchiveHeader.CreationDateTime; }
         }
         /// <summary>Gets/Sets the base firmware version</summary>
         public string FirmwareVersion
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.FirmwareVersion; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { m_ArchiveHeader.FirmwareVersion = value; }
         }
         /// <summary>Gets/Sets the firmware compatibility product minimum version number</summary>
         public string CompatibleFirmwareMinVersion
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.Compatibility.MinFirmwareVersion; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { m_ArchiveHeader.Compatibility.MinFirmwareVersion = value; }
         }
         /// <summary>Gets/Sets the firmware compatibility product maximum version number</summary>
         public string CompatibleFirmwareMaxVersion
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.Compatibility.MaxFirmwareVersion; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { m_ArchiveHeader.Compatibility.MaxFirmwareVersion = value; }
         }
         /// <summary>Gets/Sets the product name the archive is compatible with</summary>
         public string CompatibleProductName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.Compatibility.ProductName; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { m_ArchiveHeader.Compatibility.ProductName = value; }
         }
         /// <summary>Gets/Sets the firmware compatibility product minimum version number</summary>
         public string CompatibleProductMinVersion
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.Compatibility.MinProductVersion; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { m_ArchiveHeader.Compatibility.MinProductVersion = value; }
         }
         /// <summary>Gets/Sets the firmware compatibility product maximum version number</summary>
         public string CompatibleProductMaxVersion
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.Compatibility.MaxProductVersion; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { m_ArchiveHeader.Compatibility.MaxProductVersion = value; }
         }
 
         /// <summary>Gets/Sets the board name the archive is compatible with</summary>
@@ -427,25 +440,25 @@ namespace Ion.FirmwareUpdate
             // This is a single board name, while CompatibleBoards can hold several entries, each
             // with its own bounds.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return PrimaryBoard(false)?.BoardName; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { PrimaryBoard(true).BoardName = value; }
         }
         /// <summary>Gets/Sets the firmware compatibility product minimum version number</summary>
         public string CompatibleBoardMinVersion
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return PrimaryBoard(false)?.MinBoardVersion; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { PrimaryBoard(true).MinBoardVersion = value; }
         }
         /// <summary>Gets/Sets the firmware compatibility product maximum version number</summary>
         public string CompatibleBoardMaxVersion
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return PrimaryBoard(false)?.MaxBoardVersion; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { PrimaryBoard(true).MaxBoardVersion = value; }
         }
         /// <summary>Gets/Sets the optional compatibility list</summary>
         /// <remarks>If the list is empty, the MinFirmwareVersion and MaxFirmwareVersion
@@ -453,19 +466,19 @@ namespace Ion.FirmwareUpdate
         protected List<FirmwareCompatibilityBoardInfo> CompatibleBoards
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.Compatibility.CompatibleBoard; }
         }
         /// <summary>Other compatibility information</summary>
         protected List<Tuple<string, string>> OtherCompatibility
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.Compatibility.OtherCompatibilityInfo; }
         }
         /// <summary>Gets the number of firmware files in the firmware archive</summary>
         public uint FirmwareFileCount
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0u; }
+            get { return (uint)m_ArchiveHeader.FileManifest.Count; }
         }
         /// <summary>Gets a copy of the firmware files and their rescpective installation paths contained in
         /// the archive.
@@ -473,7 +486,7 @@ namespace Ion.FirmwareUpdate
         public FirmwareFileEntry[] FirmwareManifest
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return m_ArchiveHeader.FileManifest.ToArray(); }
         }
         /// <summary>Sets the key used for encrypting the main firmware description document</summary>
         public string XmlCryptoKey
@@ -481,39 +494,85 @@ namespace Ion.FirmwareUpdate
             // Write-only: no public member can read the key back, and m_XmlCryptoKey starts null
             // until it is set.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { m_XmlCryptoKey = value; }
         }
         /// <summary>Check if provided firmware is compatible with current firmware</summary>
         public bool IsFirmwareCompatible
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return true; }
+            get { return m_CompatibleFirmware = ProcessFirmwareCompatibility(); }
         }
         /// <summary>Gets the next error found when checking firmware compatibility and was must overridden
         /// (See.IsFirmwareCompatible property)</summary>
         public FwErrorInfo NextError
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get
+            {
+                if (m_LastError.Count == 0)
+                    return null;
+                var error = m_LastError[0];
+                m_LastError.RemoveAt(0);
+                return error;
+            }
         }
 
         /// <summary>Constructor for the firmware archive</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public BaseFirmwareArchive() { }
+        public BaseFirmwareArchive()
+        {
+            m_LastError = new List<FwErrorInfo>();
+            ResetArchiveInfo();
+        }
         /// <summary>Sets up an archive for writing files to disk</summary>
         /// <param name="filePath">A <see cref="string"/> containing the path to the
         /// output file to create or use</param>
         /// <returns>A <see cref="bool"/> indicating whether the file was set up and information
         /// initialized</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool Create(string filePath) => true;
+        public bool Create(string filePath)
+        {
+            if (!CanOpen(filePath))
+                return false;
+            try
+            {
+                m_ArchiveFile = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.None);
+            }
+            catch (Exception e)
+            {
+                return AddError(FirmwareInstallCode.ValidationArchiveCreationError, filePath, e.Message);
+            }
+            ResetArchiveInfo();
+            m_ArchivePath = filePath;
+            m_ArchiveHeader.OriginalArchiveName = Path.GetFileName(filePath);
+            return true;
+        }
         /// <summary>Opens an existing archive for read-only use</summary>
         /// <param name="filePath">A <see cref="string"/> containing the path to the
         /// archive being opened</param>
         /// <returns>A <see cref="bool"/> indicating whether the file could be opened
         /// and information processed</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool Open(string filePath) => true;
+        public bool Open(string filePath)
+        {
+            if (!CanOpen(filePath))
+                return false;
+            try
+            {
+                m_ArchiveFile = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
+            }
+            catch (Exception e)
+            {
+                return AddError(FirmwareInstallCode.ValidationArchiveOpenError, filePath, e.Message);
+            }
+            ResetArchiveInfo();
+            m_ArchivePath = filePath;
+            if (ReadArchiveDescription())
+                return true;
+            m_ValidArchive = false;
+            Close();
+            return false;
+        }
         #endregion
 
         #region Archive File and File Data Management Methods
@@ -525,7 +584,7 @@ namespace Ion.FirmwareUpdate
         /// extracted to the destination location.</returns>
         /// <remarks>Existing files will be overwritten.</remarks>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool ExtractFirmware(string basePath) => true;
+        public bool ExtractFirmware(string basePath) => ExtractFirmware(basePath, false);
         /// <summary>Extracts all firmware files from the firmware archive to the base path
         /// location, optionally writing the files to the install location defined in
         /// the archive.</summary>
@@ -537,7 +596,7 @@ namespace Ion.FirmwareUpdate
         /// extracted to the destination location</returns>
         /// <remarks>Existing files will be overwritten.</remarks>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool ExtractFirmware(string basePath, bool installFiles) => true;
+        public bool ExtractFirmware(string basePath, bool installFiles) => IsOpenFor(false) && UncompressFirmwareFiles(basePath, installFiles);
         /// <summary>Extracts the file specified from the firmware archive</summary>
         /// <param name="stream">The binary data to decompress</param>
         /// <param name="filename">A <see cref="string"/> containing the firmware archive's internal
@@ -545,10 +604,19 @@ namespace Ion.FirmwareUpdate
         /// <returns>A <see cref="bool"/> indicating whether the file could be found and copied
         /// to the supplied stream.</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool ExtractFile(Stream stream, string filename) => true;
+        public bool ExtractFile(Stream stream, string filename) => IsOpenFor(false) && UncompressFirmwareFile(stream, filename);
         /// <summary>Closes the currently opened firmware archive</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Close() { }
+        public void Close()
+        {
+            if (m_ArchiveFile == null)
+                return;
+            // An archive opened with Create is written now: the files' data, then its description.
+            if (m_ArchiveFile.CanWrite && !(CompressFirmwareFiles() && WriteArchiveDescription()))
+                m_ValidArchive = false;
+            m_ArchiveFile.Close();
+            m_ArchiveFile = null;
+        }
         /// <summary>Adds a firmware file to the current archive</summary>
         /// <param name="filePath">A <see cref="string"/> containing the path to the file
         /// to add to the archive</param>
@@ -559,7 +627,7 @@ namespace Ion.FirmwareUpdate
         /// <remarks>This is the same as calling the longform version of AddFile with
         /// Compression = true</remarks>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool AddFirmwareFile(string filePath, string installPath) => true;
+        public bool AddFirmwareFile(string filePath, string installPath) => AddFirmwareFile(filePath, installPath, true);
         /// <summary>Adds a firmware file to the current archive</summary>
         /// <param name="filePath">A <see cref="string"/> containing the path to the file
         /// to add to the archive</param>
@@ -571,7 +639,8 @@ namespace Ion.FirmwareUpdate
         /// to the firmware archive</returns>
         /// <remarks>This is a shortform version for calling AddFile(filePath, installPath, FileStorageMethod.Compress);</remarks>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool AddFirmwareFile(string filePath, string installPath, bool compress) => true;
+        public bool AddFirmwareFile(string filePath, string installPath, bool compress) =>
+            AddFirmwareFile(filePath, installPath, compress ? FileStorageMethod.Compress : FileStorageMethod.Store);
         /// <summary>Adds a firmware file to the current archive</summary>
         /// <param name="filePath">A <see cref="string"/> containing the path to the file
         /// to add to the archive</param>
@@ -582,7 +651,17 @@ namespace Ion.FirmwareUpdate
         /// <returns>A <see cref="bool"/> indicating whether the file was successfully added
         /// to the firmware archive</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool AddFirmwareFile(string filePath, string installPath, FileStorageMethod method) => true;
+        public bool AddFirmwareFile(string filePath, string installPath, FileStorageMethod method)
+        {
+            if (!IsOpenFor(true))
+                return false;
+            if (!File.Exists(filePath))
+                return AddError(FirmwareInstallCode.ValidationArchiveAddFileError, filePath, "The file does not exist");
+            // The data is read when the archive is closed.
+            m_ArchiveHeader.FileManifest.Add(new FirmwareFileEntry { FilePath = installPath.TrimStart('/'), InstallPath = installPath, StorageMethod = method });
+            m_SourceFiles[installPath] = filePath;
+            return true;
+        }
         /// <summary>Removes a firmware file from the current archive</summary>
         /// <param name="filePath">A <see cref="string"/> containing the path to the file
         /// to remove from the archive.  This is the installation's relative path, not the path
@@ -590,14 +669,25 @@ namespace Ion.FirmwareUpdate
         /// <returns>A <see cref="bool"/> indicating whether the file was successfully removed
         /// from the firmware archive</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool RemoveFirmwareFile(string filePath) => true;
+        public bool RemoveFirmwareFile(string filePath)
+        {
+            if (!IsOpenFor(true))
+                return false;
+            m_SourceFiles.Remove(filePath);
+            return m_ArchiveHeader.FileManifest.RemoveAll(entry => entry.InstallPath == filePath) > 0
+                || AddError(FirmwareInstallCode.ValidationArchiveAddFileError, filePath, "The file is not in the archive");
+        }
         #endregion
 
         /// <summary>
         /// Counterpart of AddAdditionalBoardCompatibility; it clears entries that were added there.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ClearAdditionalBoardCompatibility() { }
+        public void ClearAdditionalBoardCompatibility()
+        {
+            if (CompatibleBoards.Count > 1)
+                CompatibleBoards.RemoveRange(1, CompatibleBoards.Count - 1);
+        }
         /// <summary>
         /// One call describes one board entry and takes the same three values as
         /// FirmwareCompatibilityBoardInfo. MinVer and MaxVer use the major.minor.build.rev form.
@@ -605,14 +695,30 @@ namespace Ion.FirmwareUpdate
         /// to be met.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AddAdditionalBoardCompatibility(string Board, string MinVer, string MaxVer) { }
+        public void AddAdditionalBoardCompatibility(string Board, string MinVer, string MaxVer)
+        {
+            CompatibleBoards.Add(new FirmwareCompatibilityBoardInfo { BoardName = Board, MinBoardVersion = MinVer, MaxBoardVersion = MaxVer });
+        }
         /// <summary>Add Additional Compatibility Info</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AddOtherCompatibilityInfo(string Key, string Value) { }
+        public void AddOtherCompatibilityInfo(string Key, string Value)
+        {
+            OtherCompatibility.Add(Tuple.Create(Key, Value));
+        }
         /// <summary>Checks if the firmware is compatible with the current firmware </summary>
         /// <returns>A <see cref="bool"/> indicating whether the file is compatible with the firmware</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected virtual bool ProcessFirmwareCompatibility() => true;
+        protected virtual bool ProcessFirmwareCompatibility()
+        {
+            var compatibility = m_ArchiveHeader.Compatibility;
+            var valid = CheckVersions(FirmwareVersion, null, FirmwareInstallCode.ValidationFwVersionError)
+                & CheckVersions(compatibility.MinFirmwareVersion, compatibility.MaxFirmwareVersion, FirmwareInstallCode.ValidationFwVersionError)
+                & CheckVersions(compatibility.MinProductVersion, compatibility.MaxProductVersion, FirmwareInstallCode.ValidationFwVersionError);
+
+            foreach (var board in compatibility.CompatibleBoard)
+                valid &= CheckVersions(board.MinBoardVersion, board.MaxBoardVersion, FirmwareInstallCode.ValidationBoardVersionError);
+            return valid;
+        }
         /// <summary>Installs firmware to the system (or house)</summary>
         /// <param name="filePath">A <see cref="string"/> containing the firmware archive's relative file path of the
         /// file to install</param>
@@ -625,16 +731,71 @@ namespace Ion.FirmwareUpdate
         /// <param name="exception">The exception that was thrown when the file was unable to be opened.</param>
         /// <returns><b>true</b> if the file was able to be opened, otherwise <b>false</b>.</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool IsFileLocked(Exception exception) => true;
+        private bool IsFileLocked(Exception exception)
+        {
+            // A sharing or lock violation (system error 32 or 33) may pass: wait a little, then retry.
+            var error = Marshal.GetHRForException(exception) & 0xFFFF;
+
+            if (!(exception is IOException) || (error != 32 && error != 33))
+                return false;
+            Thread.Sleep(100);
+            return true;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ResetArchiveInfo() { }
+        private void ResetArchiveInfo()
+        {
+            m_ArchiveHeader = new FirmwareArchiveHeader
+            {
+                ArchiveFormatVersion = ArchiveFormat,
+                CreationDateTime = DateTime.UtcNow,
+                Compatibility = new FirmwareCompatibility
+                {
+                    CompatibleBoard = new List<FirmwareCompatibilityBoardInfo>(),
+                    OtherCompatibilityInfo = new List<Tuple<string, string>>()
+                },
+                FileManifest = new List<FirmwareFileEntry>()
+            };
+            m_SourceFiles.Clear();
+            m_ValidArchive = true;
+            m_CompatibleFirmware = false;
+        }
         /// <summary>Configures the reader settings for opening and verifying the Xml file descriptor</summary>
         /// <param name="ReaderSettings">A <see cref="XmlReaderSettings"/> object containing the configured paramters for processing the file descriptor</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void PrepareXsdValidation(out XmlReaderSettings ReaderSettings) { ReaderSettings = null; }
+        private void PrepareXsdValidation(out XmlReaderSettings ReaderSettings)
+        {
+            ReaderSettings = new XmlReaderSettings { ValidationType = ValidationType.Schema };
+            ReaderSettings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
+            using (var schema = typeof(BaseFirmwareArchive).Assembly.GetManifestResourceStream(SchemaResourceName))
+                ReaderSettings.Schemas.Add(null, XmlReader.Create(schema));
+            ReaderSettings.ValidationEventHandler += XmlValidationCallback;
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool WriteArchiveDescription() => true;
+        private bool WriteArchiveDescription()
+        {
+            // The description follows the files' data, its length in the last four bytes.
+            try
+            {
+                var document = new MemoryStream();
+                using (var writer = XmlWriter.Create(document, new XmlWriterSettings { Indent = true }))
+                {
+                    if (!WriteArchiveHeader(writer))
+                        return AddError(FirmwareInstallCode.ValidationArchiveWriteHeaderError, m_ArchivePath, "The header could not be written");
+                    WriteCompatibilityInfo(writer);
+                    WriteFileManifest(writer);
+                    writer.WriteEndElement();
+                }
+                var description = CryptDescription(document.ToArray(), true);
+                m_ArchiveFile.Write(description, 0, description.Length);
+                m_ArchiveFile.Write(BitConverter.GetBytes((uint)description.Length), 0, 4);
+                return true;
+            }
+            catch (Exception e)
+            {
+                return AddError(FirmwareInstallCode.ValidationArchiveWriteHeaderError, m_ArchivePath, e.Message);
+            }
+        }
         /// <summary>
         /// Hook for subclasses. FirmwareWinInstaller overrides it.
         /// </summary>
@@ -644,26 +805,172 @@ namespace Ion.FirmwareUpdate
         /// Pairs with ReadArchiveHeader. A layout change on one side must be matched on the other.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool WriteArchiveHeader(XmlWriter writer) => true;
+        private bool WriteArchiveHeader(XmlWriter writer)
+        {
+            m_ArchiveHeader.ArchiveSignature = CalcHeaderSignature();
+            writer.WriteStartElement("FirmwareArchive");
+            writer.WriteAttributeString("FormatVersion", XmlConvert.ToString(m_ArchiveHeader.ArchiveFormatVersion));
+            WriteAttribute(writer, "OriginalName", m_ArchiveHeader.OriginalArchiveName);
+            writer.WriteAttributeString("CreationDateTime", XmlConvert.ToString(m_ArchiveHeader.CreationDateTime, XmlDateTimeSerializationMode.RoundtripKind));
+            WriteAttribute(writer, "FirmwareVersion", m_ArchiveHeader.FirmwareVersion);
+            writer.WriteAttributeString("Signature", m_ArchiveHeader.ArchiveSignature);
+            return m_ArchiveHeader.ArchiveSignature != null;
+        }
         /// <summary>
         /// Pairs with ReadCompatibilityInfo. Keep the element layout the same on both sides.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void WriteCompatibilityInfo(XmlWriter writer) { }
+        private void WriteCompatibilityInfo(XmlWriter writer)
+        {
+            var compatibility = m_ArchiveHeader.Compatibility;
+
+            writer.WriteStartElement("Compatibility");
+            WriteAttribute(writer, "MinFirmwareVersion", compatibility.MinFirmwareVersion);
+            WriteAttribute(writer, "MaxFirmwareVersion", compatibility.MaxFirmwareVersion);
+            WriteAttribute(writer, "ProductName", compatibility.ProductName);
+            WriteAttribute(writer, "MinProductVersion", compatibility.MinProductVersion);
+            WriteAttribute(writer, "MaxProductVersion", compatibility.MaxProductVersion);
+            foreach (var board in compatibility.CompatibleBoard)
+            {
+                writer.WriteStartElement("Board");
+                WriteAttribute(writer, "Name", board.BoardName);
+                WriteAttribute(writer, "MinVersion", board.MinBoardVersion);
+                WriteAttribute(writer, "MaxVersion", board.MaxBoardVersion);
+                writer.WriteEndElement();
+            }
+            foreach (var info in compatibility.OtherCompatibilityInfo)
+            {
+                writer.WriteStartElement("Other");
+                WriteAttribute(writer, "Key", info.Item1);
+                WriteAttribute(writer, "Value", info.Item2);
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
+        }
         /// <summary>
         /// Pairs with ReadFileManifest. Every FirmwareFileEntry field written here has to be read
         /// back there.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void WriteFileManifest(XmlWriter writer) { }
+        private void WriteFileManifest(XmlWriter writer)
+        {
+            writer.WriteStartElement("Manifest");
+            foreach (var entry in m_ArchiveHeader.FileManifest)
+            {
+                writer.WriteStartElement("File");
+                writer.WriteAttributeString("FilePath", entry.FilePath);
+                writer.WriteAttributeString("InstallPath", entry.InstallPath);
+                writer.WriteAttributeString("StorageMethod", entry.StorageMethod.ToString());
+                writer.WriteAttributeString("Size", XmlConvert.ToString(entry.Size));
+                writer.WriteAttributeString("CompressedSize", XmlConvert.ToString(entry.CompressedSize));
+                writer.WriteAttributeString("ArchiveOffset", XmlConvert.ToString(entry.ArchiveOffset));
+                writer.WriteAttributeString("Signature", entry.Signature);
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReadArchiveDescription() => true;
+        private bool ReadArchiveDescription()
+        {
+            byte[] description;
+            try
+            {
+                var length = new byte[4];
+                m_ArchiveFile.Seek(-4, SeekOrigin.End);
+                m_ArchiveFile.Read(length, 0, 4);
+                var size = BitConverter.ToUInt32(length, 0);
+                if (size > m_ArchiveFile.Length - 4)
+                    return AddError(FirmwareInstallCode.ValidationFileLengthInvalid, m_ArchivePath, "The description is longer than the archive");
+                description = new byte[size];
+                m_ArchiveFile.Seek(-4 - size, SeekOrigin.End);
+                m_ArchiveFile.Read(description, 0, description.Length);
+                description = CryptDescription(description, false);
+            }
+            catch (Exception e)
+            {
+                return AddError(FirmwareInstallCode.ValidationFwDescReadError, m_ArchivePath, e.Message);
+            }
+
+            XmlReaderSettings settings;
+            PrepareXsdValidation(out settings);
+            try
+            {
+                using (var reader = XmlReader.Create(new MemoryStream(description), settings))
+                {
+                    if (!(ReadArchiveHeader(reader) && ReadCompatibilityInfo(reader) && ReadFileManifest(reader)))
+                        return AddError(FirmwareInstallCode.ValidationFwDescReadError, m_ArchivePath, "The description document is incomplete");
+                    while (reader.Read())
+                    {
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                return AddError(FirmwareInstallCode.ValidationFwDescReadError, m_ArchivePath, e.Message);
+            }
+            // XmlValidationCallback clears m_ValidArchive on a schema warning or error.
+            if (!m_ValidArchive)
+                return false;
+            return CheckHeaderSignature(m_ArchiveHeader.ArchiveSignature)
+                || AddError(FirmwareInstallCode.ValidationSignatureError, m_ArchivePath, "The header does not match its signature");
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReadArchiveHeader(XmlReader reader) => true;
+        private bool ReadArchiveHeader(XmlReader reader)
+        {
+            if (reader.MoveToContent() != XmlNodeType.Element || reader.Name != "FirmwareArchive")
+                return false;
+            m_ArchiveHeader.ArchiveFormatVersion = XmlConvert.ToUInt32(reader.GetAttribute("FormatVersion"));
+            m_ArchiveHeader.OriginalArchiveName = reader.GetAttribute("OriginalName");
+            m_ArchiveHeader.CreationDateTime = XmlConvert.ToDateTime(reader.GetAttribute("CreationDateTime"), XmlDateTimeSerializationMode.RoundtripKind);
+            m_ArchiveHeader.FirmwareVersion = reader.GetAttribute("FirmwareVersion");
+            m_ArchiveHeader.ArchiveSignature = reader.GetAttribute("Signature");
+            return true;
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReadCompatibilityInfo(XmlReader reader) => true;
+        private bool ReadCompatibilityInfo(XmlReader reader)
+        {
+            var compatibility = m_ArchiveHeader.Compatibility;
+
+            if (!reader.ReadToFollowing("Compatibility"))
+                return false;
+            compatibility.MinFirmwareVersion = reader.GetAttribute("MinFirmwareVersion");
+            compatibility.MaxFirmwareVersion = reader.GetAttribute("MaxFirmwareVersion");
+            compatibility.ProductName = reader.GetAttribute("ProductName");
+            compatibility.MinProductVersion = reader.GetAttribute("MinProductVersion");
+            compatibility.MaxProductVersion = reader.GetAttribute("MaxProductVersion");
+            using (var items = reader.ReadSubtree())
+                while (items.Read())
+                    if (items.NodeType == XmlNodeType.Element && items.Name == "Board")
+                        compatibility.CompatibleBoard.Add(new FirmwareCompatibilityBoardInfo
+                        {
+                            BoardName = items.GetAttribute("Name"),
+                            MinBoardVersion = items.GetAttribute("MinVersion"),
+                            MaxBoardVersion = items.GetAttribute("MaxVersion")
+                        });
+                    else if (items.NodeType == XmlNodeType.Element && items.Name == "Other")
+                        compatibility.OtherCompatibilityInfo.Add(Tuple.Create(items.GetAttribute("Key"), items.GetAttribute("Value")));
+            return true;
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReadFileManifest(XmlReader reader) => true;
+        private bool ReadFileManifest(XmlReader reader)
+        {
+            if (!reader.ReadToFollowing("Manifest"))
+                return false;
+            using (var items = reader.ReadSubtree())
+                while (items.Read())
+                    if (items.NodeType == XmlNodeType.Element && items.Name == "File")
+                        m_ArchiveHeader.FileManifest.Add(new FirmwareFileEntry
+                        {
+                            FilePath = items.GetAttribute("FilePath"),
+                            InstallPath = items.GetAttribute("InstallPath"),
+                            StorageMethod = (FileStorageMethod)Enum.Parse(typeof(FileStorageMethod), items.GetAttribute("StorageMethod")),
+                            Size = XmlConvert.ToUInt32(items.GetAttribute("Size")),
+                            CompressedSize = XmlConvert.ToUInt32(items.GetAttribute("CompressedSize")),
+                            ArchiveOffset = XmlConvert.ToUInt32(items.GetAttribute("ArchiveOffset")),
+                            Signature = items.GetAttribute("Signature")
+                        });
+            return true;
+        }
         /// <summary>
         /// The signature matches ValidationEventHandler, so this can be attached to
         /// XmlReaderSettings. args.Severity separates XmlSeverityType.Warning from Error, the two
@@ -671,43 +978,249 @@ namespace Ion.FirmwareUpdate
         /// (-202).
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void XmlValidationCallback(object sender, ValidationEventArgs args) { }
+        private void XmlValidationCallback(object sender, ValidationEventArgs args)
+        {
+            m_ValidArchive = false;
+            AddError(args.Severity == XmlSeverityType.Warning ? FirmwareInstallCode.ValidationXmlWarning : FirmwareInstallCode.ValidationXmlError,
+                m_ArchivePath, args.Message);
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool CompressFirmwareFiles() => true;
+        private bool CompressFirmwareFiles()
+        {
+            var manifest = m_ArchiveHeader.FileManifest;
+
+            for (var i = 0; i < manifest.Count; i++)
+            {
+                var entry = manifest[i];
+                try
+                {
+                    var data = File.ReadAllBytes(m_SourceFiles[entry.InstallPath]);
+                    var stored = data;
+                    if (entry.StorageMethod != FileStorageMethod.Store)
+                    {
+                        var compressed = new MemoryStream();
+                        var level = entry.StorageMethod == FileStorageMethod.Best ? CompressionLevel.Optimal : CompressionLevel.Fastest;
+                        using (var deflate = new DeflateStream(compressed, level))
+                            deflate.Write(data, 0, data.Length);
+                        stored = compressed.ToArray();
+                    }
+                    entry.Size = (uint)data.Length;
+                    entry.CompressedSize = (uint)stored.Length;
+                    entry.ArchiveOffset = (uint)m_ArchiveFile.Position;
+                    entry.Signature = CalcFileSignature(data);
+                    m_ArchiveFile.Write(stored, 0, stored.Length);
+                }
+                catch (Exception e)
+                {
+                    return AddError(FirmwareInstallCode.ValidationArchiveAddFileError, entry.InstallPath, e.Message);
+                }
+                manifest[i] = entry;
+            }
+            return true;
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool UncompressFirmwareFiles(string basePath, bool installFiles) => true;
+        private bool UncompressFirmwareFiles(string basePath, bool installFiles)
+        {
+            foreach (var entry in m_ArchiveHeader.FileManifest)
+            {
+                var target = Path.Combine(basePath, entry.FilePath.Replace('/', Path.DirectorySeparatorChar));
+                try
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    FileStream file = null;
+                    for (var attempt = 1; file == null; attempt++)
+                        try
+                        {
+                            file = new FileStream(target, FileMode.Create, FileAccess.Write, FileShare.None);
+                        }
+                        catch (IOException e) when (attempt < 10 && IsFileLocked(e))
+                        {
+                        }
+                    using (file)
+                        if (!UncompressFirmwareFile(file, entry))
+                            return false;
+                }
+                catch (Exception e)
+                {
+                    return AddError(FirmwareInstallCode.ValidationFwExtractError, entry.FilePath, e.Message);
+                }
+                if (installFiles && !InstallFile(entry.FilePath, entry.InstallPath))
+                    return AddError(FirmwareInstallCode.ValidationFwExtractError, entry.FilePath, "The file could not be installed");
+            }
+            return true;
+        }
         /// <summary>
         /// Looks up the entry by its relative archive path. The private overload below takes the
         /// entry itself.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected bool UncompressFirmwareFile(Stream stream, string filename) => true;
+        protected bool UncompressFirmwareFile(Stream stream, string filename)
+        {
+            foreach (var entry in m_ArchiveHeader.FileManifest)
+                if (entry.FilePath == filename)
+                    return UncompressFirmwareFile(stream, entry);
+            return AddError(FirmwareInstallCode.ValidationFwExtractError, filename, "The file is not in the archive");
+        }
         /// <summary>
         /// Size, CompressedSize and ArchiveOffset are uint, so one entry and its offset are each
         /// limited to 4,294,967,295 bytes, about 4 GiB.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool UncompressFirmwareFile(Stream stream, FirmwareFileEntry entry) => true;
+        private bool UncompressFirmwareFile(Stream stream, FirmwareFileEntry entry)
+        {
+            var data = new MemoryStream();
+            string damage = null;
+
+            try
+            {
+                var stored = new byte[entry.CompressedSize];
+                m_ArchiveFile.Seek(entry.ArchiveOffset, SeekOrigin.Begin);
+                m_ArchiveFile.Read(stored, 0, stored.Length);
+                if (entry.StorageMethod == FileStorageMethod.Store)
+                    data.Write(stored, 0, stored.Length);
+                else
+                    using (var inflate = new DeflateStream(new MemoryStream(stored), CompressionMode.Decompress))
+                        inflate.CopyTo(data);
+                data.Position = 0;
+            }
+            catch (Exception e)
+            {
+                damage = e.Message;
+            }
+            if (damage == null && !CheckFileSignature(data, entry.Signature))
+                damage = "The file's data does not match its signature";
+            if (damage != null)
+            {
+                m_ValidArchive = false;
+                return AddError(FirmwareInstallCode.ValidationFileDamaged, entry.FilePath, damage);
+            }
+            try
+            {
+                data.WriteTo(stream);
+                return true;
+            }
+            catch (Exception e)
+            {
+                return AddError(FirmwareInstallCode.ValidationFwExtractError, entry.FilePath, e.Message);
+            }
+        }
         /// <summary>Calculates the signature for a header buffer</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string CalcHeaderSignature() => null;
+        private string CalcHeaderSignature()
+        {
+            // SHA-256 over every header value but the signature, each list item behind its kind.
+            var compatibility = m_ArchiveHeader.Compatibility;
+            var values = new List<object> { m_ArchiveHeader.ArchiveFormatVersion, m_ArchiveHeader.OriginalArchiveName,
+                m_ArchiveHeader.CreationDateTime.ToUniversalTime().Ticks, m_ArchiveHeader.FirmwareVersion, compatibility.MinFirmwareVersion,
+                compatibility.MaxFirmwareVersion, compatibility.ProductName, compatibility.MinProductVersion, compatibility.MaxProductVersion };
+
+            foreach (var board in compatibility.CompatibleBoard)
+                values.AddRange(new object[] { "Board", board.BoardName, board.MinBoardVersion, board.MaxBoardVersion });
+            foreach (var info in compatibility.OtherCompatibilityInfo)
+                values.AddRange(new object[] { "Other", info.Item1, info.Item2 });
+            foreach (var entry in m_ArchiveHeader.FileManifest)
+                values.AddRange(new object[] { "File", entry.FilePath, entry.InstallPath, entry.StorageMethod, entry.Size,
+                    entry.CompressedSize, entry.ArchiveOffset, entry.Signature });
+            return CalcFileSignature(Encoding.UTF8.GetBytes(string.Join("\0", values)));
+        }
         /// <summary>Checks the given key with the stored archive header signature</summary>
         /// <param name="signature">A <see cref="string"/> containing the signature of the archive header</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool CheckHeaderSignature(string signature) => true;
+        private bool CheckHeaderSignature(string signature) => CalcHeaderSignature() == signature;
         /// <summary>
         /// Takes the whole file as a byte[]. On .NET Framework a byte[] is limited to about 2 GiB,
         /// half of what a uint Size can describe.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string CalcFileSignature(byte[] fileData) => null;
+        private string CalcFileSignature(byte[] fileData)
+        {
+            using (var sha = SHA256.Create())
+                return BitConverter.ToString(sha.ComputeHash(fileData)).Replace("-", "");
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool CheckFileSignature(Stream stream, string signature) => true;
+        private bool CheckFileSignature(Stream stream, string signature)
+        {
+            var data = new MemoryStream();
+            stream.CopyTo(data);
+            return CheckMemFileSignature(data.ToArray(), signature);
+        }
         /// <summary>
         /// In-memory variant of CheckFileSignature. The same byte[] size limit applies.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool CheckMemFileSignature(byte[] fileData, string signature) => true;
+        private bool CheckMemFileSignature(byte[] fileData, string signature) => CalcFileSignature(fileData) == signature;
+
+        /// <summary>Queues an error for <see cref="NextError"/></summary>
+        /// <returns>false, for the failing method to return</returns>
+        protected bool AddError(FirmwareInstallCode code, string supplement, string message)
+        {
+            m_LastError.Add(new FwErrorInfo(code, supplement, message));
+            return false;
+        }
+        /// <summary>The major.minor.build.rev version a version string starts with, or null</summary>
+        protected Version ParseVersion(string version)
+        {
+            var match = m_RegExVersionFormat.Match(version ?? string.Empty);
+            Version result;
+            return match.Success && Version.TryParse(match.Value, out result) ? result : null;
+        }
+        /// <summary>Checks that each version given has the major.minor.build.rev form and that the
+        /// minimum is not above the maximum, queuing the error code otherwise</summary>
+        private bool CheckVersions(string min, string max, FirmwareInstallCode error)
+        {
+            foreach (var version in new[] { min, max })
+                if (version != null && ParseVersion(version) == null)
+                    return AddError(error, version, "The version is not in the major.minor.build.rev form");
+            if (min != null && max != null && ParseVersion(min) > ParseVersion(max))
+                return AddError(error, min + " > " + max, "The minimum version is above the maximum");
+            return true;
+        }
+        /// <summary>The primary board entry, which is the first of the board list; made when create
+        /// is set and the list is empty</summary>
+        private FirmwareCompatibilityBoardInfo PrimaryBoard(bool create)
+        {
+            if (create && CompatibleBoards.Count == 0)
+                CompatibleBoards.Add(new FirmwareCompatibilityBoardInfo());
+            return CompatibleBoards.Count > 0 ? CompatibleBoards[0] : null;
+        }
+        /// <summary>Checks a path is given and no archive is open before Create or Open</summary>
+        private bool CanOpen(string filePath)
+        {
+            if (string.IsNullOrEmpty(filePath))
+                return AddError(FirmwareInstallCode.ValidationArchivePathError, filePath, "No archive path is given");
+            return m_ArchiveFile == null || AddError(FirmwareInstallCode.ValidationArchiveAlreadyOpen, m_ArchivePath, "An archive is already open");
+        }
+        /// <summary>Checks the archive is open for writing (Create) or for reading (Open)</summary>
+        private bool IsOpenFor(bool writing)
+        {
+            return (m_ArchiveFile != null && m_ArchiveFile.CanWrite == writing)
+                || AddError(FirmwareInstallCode.ValidationArchiveNotOpen, m_ArchivePath, writing ? "No archive is open for writing" : "No archive is open for reading");
+        }
+        /// <summary>Writes an attribute whose value is given; a missing one stays out</summary>
+        private static void WriteAttribute(XmlWriter writer, string name, string value)
+        {
+            if (value != null)
+                writer.WriteAttributeString(name, value);
+        }
+        /// <summary>With <see cref="XmlCryptoKey"/> set, encrypts or decrypts the description document
+        /// with AES under the SHA-256 of the key, the IV leading the encrypted bytes; without it the
+        /// bytes stay as they are</summary>
+        private byte[] CryptDescription(byte[] data, bool encrypt)
+        {
+            if (m_XmlCryptoKey == null)
+                return data;
+            using (var aes = Aes.Create())
+            using (var sha = SHA256.Create())
+            {
+                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(m_XmlCryptoKey));
+                if (encrypt)
+                    using (var encryptor = aes.CreateEncryptor())
+                        return aes.IV.Concat(encryptor.TransformFinalBlock(data, 0, data.Length)).ToArray();
+                aes.IV = data.Take(aes.BlockSize / 8).ToArray();
+                using (var decryptor = aes.CreateDecryptor())
+                    return decryptor.TransformFinalBlock(data, aes.IV.Length, data.Length - aes.IV.Length);
+            }
+        }
         #endregion
     }
 }

@@ -22,14 +22,14 @@ namespace System.ServiceProcess
         /// <summary>Create a default failure action that restarts the service after up to
         /// one minute have passed since the service failed.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public FailureAction() { }
+        public FailureAction() : this(RecoverAction.Restart, 60000) { }
         /// <summary>Creates a failure recovery action as defined by the parameter values</summary>
             /// <param name="actionType"><see cref="RecoverAction.Restart"/> or <see cref="RecoverAction.Reboot"/>.
             /// In all cases, the service is restarted.</param>
             /// <param name="actionDelay">The time to delay before a new service process is started in milliseconds,
             /// from 0 to maximum integer value</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public FailureAction(RecoverAction actionType, int actionDelay) { }
+        public FailureAction(RecoverAction actionType, int actionDelay) { type = actionType; delay = actionDelay; }
         #endregion
 
         #region Methods/Properties
@@ -37,9 +37,9 @@ namespace System.ServiceProcess
         public RecoverAction Type
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return default(RecoverAction); }
+            get { return type; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { type = value; }
         }
         /// <summary>Time to wait before the service is restarted or another action is taken</summary>
         public int Delay
@@ -48,9 +48,9 @@ namespace System.ServiceProcess
             // 24.8 days); 60,000 is one minute. The type is int, so negative values can be stored
             // but fall outside that range.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return delay; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { delay = value; }
         }
         #endregion
     }
