@@ -43,16 +43,35 @@ namespace GXUIPROXYWEBLib
         /// the constructor. m_aEventSinkHelpers holds each sink helper this provider advises, and
         /// each helper's advise cookie is kept in its m_dwCookie.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)] private void Init() { }
+        [MethodImpl(MethodImplOptions.NoInlining)] private void Init()
+        {
+            Guid guid = typeof(_IGxListEntityProxyEvents).GUID;
+            m_ConnectionPointContainer.FindConnectionPoint(ref guid, out m_ConnectionPoint);
+            m_aEventSinkHelpers = new ArrayList();
+        }
 
         // Constructor which takes the _IGxListEntityProxyEvents source object.
-        [MethodImpl(MethodImplOptions.NoInlining)] public _IGxListEntityProxyEvents_EventProvider(Object source) { }
+        [MethodImpl(MethodImplOptions.NoInlining)] public _IGxListEntityProxyEvents_EventProvider(Object source)
+        {
+            m_ConnectionPointContainer = (IConnectionPointContainer)source;
+        }
 
         /// <summary>
         /// Dispose ends the connections this provider holds. Its connection point and sink list are
         /// not shared with other providers.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)] public void Dispose() { }
+        [MethodImpl(MethodImplOptions.NoInlining)] public void Dispose()
+        {
+            lock (this)
+            {
+                if (m_ConnectionPoint != null)
+                    foreach (_IGxListEntityProxyEvents_SinkHelper helper in m_aEventSinkHelpers)
+                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                // The connection point is let go of, not released: the source may be a managed object.
+                m_ConnectionPoint = null;
+                m_aEventSinkHelpers = null;
+            }
+        }
     }
     #endregion
 }
