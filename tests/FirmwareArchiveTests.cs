@@ -36,6 +36,13 @@ namespace Tests
             return path;
         }
 
+        /// <summary>Shows the board and other compatibility lists, which are protected.</summary>
+        private class ArchiveView : BaseFirmwareArchive
+        {
+            public string[] Boards => CompatibleBoards.Select(board => board.BoardName + " " + board.MinBoardVersion + "-" + board.MaxBoardVersion).ToArray();
+            public Tuple<string, string>[] Others => OtherCompatibility.ToArray();
+        }
+
         private static Code[] Errors(BaseFirmwareArchive archive)
         {
             var codes = new System.Collections.Generic.List<Code>();
@@ -44,12 +51,14 @@ namespace Tests
             return codes.ToArray();
         }
 
-        private void WriteArchive(string key)
+        /// <summary>Writes an archive of three files, one removed again; configure sets the rest.</summary>
+        private void WriteArchive(string key, Action<BaseFirmwareArchive> configure = null)
         {
             var archive = new BaseFirmwareArchive();
             archive.XmlCryptoKey = key;
             Assert.True(archive.Create(archivePath));
             archive.FirmwareVersion = "2.1.0.7";
+            configure?.Invoke(archive);
             Assert.True(archive.AddFirmwareFile(MakeFile("app.bin", 40000, 1), "bin/app.bin", BaseFirmwareArchive.FileStorageMethod.Best));
             Assert.True(archive.AddFirmwareFile(MakeFile("conf.xml", 3000, 2), "etc/conf/conf.xml"));
             Assert.True(archive.AddFirmwareFile(MakeFile("raw.img", 5000, 3), "raw.img", false));
@@ -64,29 +73,22 @@ namespace Tests
         [InlineData("device secret")]
         public void ArchiveReadsBackWhatWasWrittenAndExtractsTheSameBytes(string key)
         {
-            var archive = new BaseFirmwareArchive();
-            archive.XmlCryptoKey = key;
             var before = DateTime.UtcNow.AddSeconds(-1);
-            Assert.True(archive.Create(archivePath));
-            archive.FirmwareVersion = "2.1.0.7";
-            archive.CompatibleFirmwareMinVersion = "2.0.0.0";
-            archive.CompatibleFirmwareMaxVersion = "2.1.0.6 beta";
-            archive.CompatibleProductName = "Gateway";
-            archive.CompatibleProductMinVersion = "1.0.0.0";
-            archive.CompatibleProductMaxVersion = "3.0.0.0";
-            archive.CompatibleBoardName = "MainBoard";
-            archive.CompatibleBoardMinVersion = "1.0.0.0";
-            archive.CompatibleBoardMaxVersion = "1.9.0.0";
-            archive.AddAdditionalBoardCompatibility("SpareBoard", "2.0.0.0", "2.5.0.0");
-            archive.AddOtherCompatibilityInfo("Region", "EU");
-            Assert.True(archive.AddFirmwareFile(MakeFile("app.bin", 40000, 1), "bin/app.bin", BaseFirmwareArchive.FileStorageMethod.Best));
-            Assert.True(archive.AddFirmwareFile(MakeFile("conf.xml", 3000, 2), "etc/conf/conf.xml"));
-            Assert.True(archive.AddFirmwareFile(MakeFile("raw.img", 5000, 3), "raw.img", false));
-            Assert.True(archive.AddFirmwareFile(MakeFile("old.bin", 10, 4), "bin/old.bin"));
-            Assert.True(archive.RemoveFirmwareFile("bin/old.bin"));
-            archive.Close();
+            WriteArchive(key, archive =>
+            {
+                archive.CompatibleFirmwareMinVersion = "2.0.0.0";
+                archive.CompatibleFirmwareMaxVersion = "2.1.0.6 beta";
+                archive.CompatibleProductName = "Gateway";
+                archive.CompatibleProductMinVersion = "1.0.0.0";
+                archive.CompatibleProductMaxVersion = "3.0.0.0";
+                archive.CompatibleBoardName = "MainBoard";
+                archive.CompatibleBoardMinVersion = "1.0.0.0";
+                archive.CompatibleBoardMaxVersion = "1.9.0.0";
+                archive.AddAdditionalBoardCompatibility("SpareBoard", "2.0.0.0", "2.5.0.0");
+                archive.AddOtherCompatibilityInfo("Region", "EU");
+            });
 
-            var read = new BaseFirmwareArchive();
+            var read = new ArchiveView();
             read.XmlCryptoKey = key;
             Assert.True(read.Open(archivePath), string.Join(", ", Errors(read)));
             Assert.True(read.IsValid);
@@ -102,6 +104,8 @@ namespace Tests
             Assert.Equal("MainBoard", read.CompatibleBoardName);
             Assert.Equal("1.0.0.0", read.CompatibleBoardMinVersion);
             Assert.Equal("1.9.0.0", read.CompatibleBoardMaxVersion);
+            Assert.Equal(new[] { "MainBoard 1.0.0.0-1.9.0.0", "SpareBoard 2.0.0.0-2.5.0.0" }, read.Boards);
+            Assert.Equal(new[] { Tuple.Create("Region", "EU") }, read.Others);
             Assert.True(read.IsFirmwareCompatible);
             Assert.Equal(3u, read.FirmwareFileCount);
             var manifest = read.FirmwareManifest;
@@ -133,9 +137,9 @@ namespace Tests
             archive.ClearAdditionalBoardCompatibility();
             archive.Close();
 
-            var read = new BaseFirmwareArchive();
+            var read = new ArchiveView();
             Assert.True(read.Open(archivePath));
-            Assert.Equal("MainBoard", read.CompatibleBoardName);
+            Assert.Equal(new[] { "MainBoard -" }, read.Boards);
             Assert.True(read.IsFirmwareCompatible);
         }
 

@@ -532,18 +532,8 @@ namespace Ion.FirmwareUpdate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Create(string filePath)
         {
-            if (!CanOpen(filePath))
+            if (!OpenArchiveFile(filePath, FileMode.Create, FileAccess.Write, FirmwareInstallCode.ValidationArchiveCreationError))
                 return false;
-            try
-            {
-                m_ArchiveFile = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.None);
-            }
-            catch (Exception e)
-            {
-                return AddError(FirmwareInstallCode.ValidationArchiveCreationError, filePath, e.Message);
-            }
-            ResetArchiveInfo();
-            m_ArchivePath = filePath;
             m_ArchiveHeader.OriginalArchiveName = Path.GetFileName(filePath);
             return true;
         }
@@ -555,18 +545,8 @@ namespace Ion.FirmwareUpdate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Open(string filePath)
         {
-            if (!CanOpen(filePath))
+            if (!OpenArchiveFile(filePath, FileMode.Open, FileAccess.Read, FirmwareInstallCode.ValidationArchiveOpenError))
                 return false;
-            try
-            {
-                m_ArchiveFile = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-            }
-            catch (Exception e)
-            {
-                return AddError(FirmwareInstallCode.ValidationArchiveOpenError, filePath, e.Message);
-            }
-            ResetArchiveInfo();
-            m_ArchivePath = filePath;
             if (ReadArchiveDescription())
                 return true;
             m_ValidArchive = false;
@@ -729,7 +709,7 @@ namespace Ion.FirmwareUpdate
         protected virtual bool InstallFile(string filePath, string installPath) => true;
         /// <summary>Waits for a file to no longer be locked.</summary>
         /// <param name="exception">The exception that was thrown when the file was unable to be opened.</param>
-        /// <returns><b>true</b> if the file was able to be opened, otherwise <b>false</b>.</returns>
+        /// <returns><b>true</b> if the file was locked and opening it may be tried again now, otherwise <b>false</b>.</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsFileLocked(Exception exception)
         {
@@ -1183,12 +1163,26 @@ namespace Ion.FirmwareUpdate
                 CompatibleBoards.Add(new FirmwareCompatibilityBoardInfo());
             return CompatibleBoards.Count > 0 ? CompatibleBoards[0] : null;
         }
-        /// <summary>Checks a path is given and no archive is open before Create or Open</summary>
-        private bool CanOpen(string filePath)
+        /// <summary>Opens the archive file for Create (writing) or Open (reading) and starts its
+        /// information anew; a missing path, an archive already open or a file that can't be
+        /// opened queues its error</summary>
+        private bool OpenArchiveFile(string filePath, FileMode mode, FileAccess access, FirmwareInstallCode error)
         {
             if (string.IsNullOrEmpty(filePath))
                 return AddError(FirmwareInstallCode.ValidationArchivePathError, filePath, "No archive path is given");
-            return m_ArchiveFile == null || AddError(FirmwareInstallCode.ValidationArchiveAlreadyOpen, m_ArchivePath, "An archive is already open");
+            if (m_ArchiveFile != null)
+                return AddError(FirmwareInstallCode.ValidationArchiveAlreadyOpen, m_ArchivePath, "An archive is already open");
+            try
+            {
+                m_ArchiveFile = new FileStream(filePath, mode, access, access == FileAccess.Read ? FileShare.Read : FileShare.None);
+            }
+            catch (Exception e)
+            {
+                return AddError(error, filePath, e.Message);
+            }
+            ResetArchiveInfo();
+            m_ArchivePath = filePath;
+            return true;
         }
         /// <summary>Checks the archive is open for writing (Create) or for reading (Open)</summary>
         private bool IsOpenFor(bool writing)
