@@ -1003,7 +1003,7 @@ namespace Ion.FirmwareUpdate
         {
             foreach (var entry in m_ArchiveHeader.FileManifest)
             {
-                var target = Path.Combine(basePath, entry.FilePath.Replace('/', Path.DirectorySeparatorChar));
+                var target = ExtractedPath(basePath, entry.FilePath);
                 try
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(target));
@@ -1189,6 +1189,11 @@ namespace Ion.FirmwareUpdate
         {
             return (m_ArchiveFile != null && m_ArchiveFile.CanWrite == writing)
                 || AddError(FirmwareInstallCode.ValidationArchiveNotOpen, m_ArchivePath, writing ? "No archive is open for writing" : "No archive is open for reading");
+        }
+        /// <summary>Where a file of the archive is extracted to under basePath, by its archive path</summary>
+        protected static string ExtractedPath(string basePath, string filePath)
+        {
+            return Path.Combine(basePath, filePath.Replace('/', Path.DirectorySeparatorChar));
         }
         /// <summary>Writes an attribute whose value is given; a missing one stays out</summary>
         private static void WriteAttribute(XmlWriter writer, string name, string value)

@@ -154,8 +154,8 @@ namespace Ion.FirmwareUpdate
         protected override bool InstallFile(string filePath, string installPath)
         {
             // The file was extracted under FwUpdateTempPath at its archive path.
-            var source = Path.Combine(FwUpdateTempPath, filePath.Replace('/', Path.DirectorySeparatorChar));
-            var target = BasePath + installPath.TrimStart('/').Replace('/', '\\');
+            var source = ExtractedPath(FwUpdateTempPath, filePath);
+            var target = DevicePath(installPath);
             try
             {
                 var folder = Path.GetDirectoryName(target);
@@ -184,7 +184,7 @@ namespace Ion.FirmwareUpdate
         public void InstallPartitionImage(string partitionFilePath, string installPath, bool eraseExisting)
         {
             using (var image = File.OpenRead(partitionFilePath))
-            using (var device = new FileStream(BasePath + installPath.TrimStart('/').Replace('/', '\\'), FileMode.OpenOrCreate, FileAccess.Write))
+            using (var device = new FileStream(DevicePath(installPath), FileMode.OpenOrCreate, FileAccess.Write))
             {
                 var buffer = new byte[BufferSize];
                 for (var left = eraseExisting ? device.Length : 0; left > 0; left -= BufferSize)
@@ -229,6 +229,12 @@ namespace Ion.FirmwareUpdate
         private void ConvertFileToAscii(Encoding sourceEncoding, string filePath)
         {
             File.WriteAllText(filePath, File.ReadAllText(filePath, sourceEncoding), Encoding.ASCII);
+        }
+
+        /// <summary>The device path of an install path: under BasePath, "/" turned into its separator</summary>
+        private static string DevicePath(string installPath)
+        {
+            return BasePath + installPath.TrimStart('/').Replace('/', '\\');
         }
 
         /// <summary>Checks a device value against the bounds that are given, queuing minError or
