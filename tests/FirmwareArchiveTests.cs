@@ -51,7 +51,7 @@ namespace Tests
             return codes.ToArray();
         }
 
-        /// <summary>Writes an archive of three files, one removed again; configure sets the rest.</summary>
+        /// <summary>Writes an archive of three files, one replaced and one removed again; configure sets the rest.</summary>
         private void WriteArchive(string key, Action<BaseFirmwareArchive> configure = null)
         {
             var archive = new BaseFirmwareArchive();
@@ -60,6 +60,7 @@ namespace Tests
             archive.FirmwareVersion = "2.1.0.7";
             configure?.Invoke(archive);
             Assert.True(archive.AddFirmwareFile(MakeFile("app.bin", 40000, 1), "bin/app.bin", BaseFirmwareArchive.FileStorageMethod.Best));
+            Assert.True(archive.AddFirmwareFile(MakeFile("first.xml", 20, 5), "etc/conf/conf.xml"));
             Assert.True(archive.AddFirmwareFile(MakeFile("conf.xml", 3000, 2), "etc/conf/conf.xml"));
             Assert.True(archive.AddFirmwareFile(MakeFile("raw.img", 5000, 3), "raw.img", false));
             Assert.True(archive.AddFirmwareFile(MakeFile("old.bin", 10, 4), "bin/old.bin"));

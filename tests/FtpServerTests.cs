@@ -124,6 +124,7 @@ namespace Tests
                 Assert.Equal("257 \"/\" created", client.Send("pwd"));
                 Assert.StartsWith("215 UNIX", client.Send("SYST"));
                 Assert.Equal("257 \"/docs\" created", client.Send("MKD docs"));
+                Assert.StartsWith("550", client.Send("MKD docs"));
                 Assert.StartsWith("250", client.Send("CWD docs"));
                 Assert.StartsWith("257 \"/docs\"", client.Send("PWD"));
                 Assert.StartsWith("550", client.Send("CWD missing"));

@@ -20,6 +20,11 @@ namespace FirmwareExample
             }
 
             var folder = Path.GetFullPath(args[0]);
+            if (!Directory.Exists(folder))
+            {
+                Console.WriteLine("FOLDER does not exist: " + folder);
+                return 2;
+            }
             var archive = new BaseFirmwareArchive();
             archive.Create("firmware.fwa");
             archive.FirmwareVersion = args[1];

@@ -12,6 +12,8 @@ namespace GXUIPROXYWEBLib.Stubs
     {
         // CONNECT_E_NOCONNECTION: no such connection point, or no such advise cookie.
         private const int NoConnection = unchecked((int)0x80040200);
+        // E_NOTIMPL: neither the container nor the connection point enumerates.
+        private const int NotImplemented = unchecked((int)0x80004001);
 
         private readonly Dictionary<int, _IGxUIProxyVBEvents> sinks = new Dictionary<int, _IGxUIProxyVBEvents>();
         private int lastCookie;
@@ -69,12 +71,12 @@ namespace GXUIPROXYWEBLib.Stubs
 
         public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum)
         {
-            throw new NotImplementedException();
+            throw new COMException("Enumeration is not implemented", NotImplemented);
         }
 
         public void EnumConnections(out IEnumConnections ppEnum)
         {
-            throw new NotImplementedException();
+            throw new COMException("Enumeration is not implemented", NotImplemented);
         }
     }
 }

@@ -40,10 +40,12 @@ namespace FtpServer.IO {
 		/// <returns><c>true</c>, if directory was created, <c>false</c> otherwise.</returns>
 		/// <param name="virtualPath">Virtual path.</param>
 		public override bool CreateDirectory(string virtualPath) {
+			if (DirectoryExists(virtualPath))
+				return false;
 			try {
 				Directory.CreateDirectory(VirtualToLocal(virtualPath));
 				return true;
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
 				return false;
 			}
 		}
@@ -68,7 +70,7 @@ namespace FtpServer.IO {
 			try {
 				Directory.Delete(VirtualToLocal(virtualPath), recursive);
 				return true;
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
 				return false;
 			}
 		}
@@ -85,7 +87,7 @@ namespace FtpServer.IO {
 			try {
 				File.Delete(VirtualToLocal(virtualPath));
 				return true;
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
 				return false;
 			}
 		}
@@ -149,7 +151,7 @@ namespace FtpServer.IO {
 			// Null when the file can't be opened as asked.
 			try {
 				return File.Open(VirtualToLocal(virtualPath), mode, access, share);
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
 				return null;
 			}
 		}
@@ -170,7 +172,7 @@ namespace FtpServer.IO {
 				else
 					Directory.Move(source, destination);
 				return true;
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
 				return false;
 			}
 		}
@@ -182,9 +184,10 @@ namespace FtpServer.IO {
 		/// <param name="virtualPath">Virtual path.</param>
 
 		private string VirtualToLocal(string virtualPath) {
-			// The virtual path is resolved against "/" first, so it can't leave the root.
-			var relative = VirtualPath.Combine("/", virtualPath).TrimStart('/');
-			return Path.Combine(rootDirectory, relative.Replace('/', Path.DirectorySeparatorChar));
+			// The virtual path is resolved against "/" first, with the host's separator read as "/",
+			// and appended to the root, so neither ".." nor a drive name can leave the root.
+			var relative = VirtualPath.Combine("/", virtualPath?.Replace(Path.DirectorySeparatorChar, '/')).TrimStart('/');
+			return rootDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + relative.Replace('/', Path.DirectorySeparatorChar);
 		}
 
 		/// <summary>

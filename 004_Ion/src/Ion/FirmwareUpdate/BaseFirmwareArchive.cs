@@ -637,7 +637,8 @@ namespace Ion.FirmwareUpdate
                 return false;
             if (!File.Exists(filePath))
                 return AddError(FirmwareInstallCode.ValidationArchiveAddFileError, filePath, "The file does not exist");
-            // The data is read when the archive is closed.
+            // The data is read when the archive is closed; a second add for an install path replaces the first.
+            m_ArchiveHeader.FileManifest.RemoveAll(entry => entry.InstallPath == installPath);
             m_ArchiveHeader.FileManifest.Add(new FirmwareFileEntry { FilePath = installPath.TrimStart('/'), InstallPath = installPath, StorageMethod = method });
             m_SourceFiles[installPath] = filePath;
             return true;
