@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -139,8 +140,67 @@ namespace Tests
                 Assert.StartsWith("200", client.Send("TYPE I"));
                 Assert.StartsWith("504", client.Send("MODE B"));
                 Assert.StartsWith("501", client.Send("STRU"));
-                Assert.StartsWith("221", client.Send("QUIT"));
-                Assert.True(closed.WaitOne(5000), "the server was not told the session closed");
+                using (var data = client.Passive())
+                {
+                    Assert.StartsWith("221", client.Send("QUIT"));
+                    Assert.True(closed.WaitOne(5000), "the server was not told the session closed");
+                    // The closed session's passive data port is closed with it.
+                    Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", ((IPEndPoint)data.Client.RemoteEndPoint).Port));
+                }
+            }
+            server.Dispose();
+            Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port));
+        }
+
+        /// <summary>A session that reads the client's bytes asynchronously and closes after the first.</summary>
+        public sealed class ReadingSession : Session
+        {
+            public readonly BlockingCollection<int> Reads = new BlockingCollection<int>();
+            public readonly ManualResetEvent Reading = new ManualResetEvent(false);
+
+            public ReadingSession(string basePath)
+            {
+            }
+
+            protected override void Process()
+            {
+                BeginRead(new byte[16], count =>
+                {
+                    Reads.Add(count);
+                    if (count > 0)
+                        OnClosed(EventArgs.Empty);
+                });
+                Reading.Set();
+            }
+        }
+
+        [Fact]
+        public void SessionReadsAsynchronouslyAndIsClosedWhenDisposed()
+        {
+            var readingServer = new FtpServer<ReadingSession>(root);
+            ReadingSession session = null;
+            readingServer.SessionConnected += (sender, e) => session = e.Data;
+            readingServer.Start(0);
+            var readingPort = ((IPEndPoint)readingServer.Listeners[0].TcpListener.LocalEndpoint).Port;
+            int count;
+
+            using (var client = new TcpClient("127.0.0.1", readingPort))
+            {
+                client.ReceiveTimeout = 5000;
+                client.GetStream().Write(new byte[] { 1, 2, 3 }, 0, 3);
+                Assert.True(SpinWait.SpinUntil(() => session != null && session.Reads.TryTake(out count, 100) && count == 3, 5000));
+                // The server disposed the closed session, which ends its connection.
+                Assert.Equal(0, client.GetStream().Read(new byte[1], 0, 1));
+            }
+
+            session = null;
+            using (new TcpClient("127.0.0.1", readingPort))
+            {
+                Assert.True(SpinWait.SpinUntil(() => session != null && session.Reading.WaitOne(0), 5000));
+                // Stopping the session with its read pending hands the callback 0 bytes.
+                readingServer.Dispose();
+                Assert.True(session.Reads.TryTake(out count, 5000));
+                Assert.Equal(0, count);
             }
         }
 

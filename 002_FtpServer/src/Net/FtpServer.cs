@@ -172,7 +172,7 @@ namespace FtpServer.Net {
         openSessions = sessions.ToArray();
       foreach (var session in openSessions)
         session.Stop();
-      Dispose(false);
+      Dispose(true);
     }
   }
 }

@@ -104,7 +104,12 @@ namespace FtpServer.Net {
         if (active == false)
           return;
 
-        OnConnected(new DataEventArgs<TcpClient>(listener.EndAcceptTcpClient(result)));
+        try {
+          OnConnected(new DataEventArgs<TcpClient>(listener.EndAcceptTcpClient(result)));
+        } catch (SocketException) {
+          // The client reset its connection before the accept completed; the next accept is
+          // posted all the same.
+        }
       }
 
       // Each completed accept posts the next one, so exactly one accept is pending while active.

@@ -125,15 +125,21 @@ namespace FtpServer.Net {
 		}
 		/// <summary>
 		/// The callback passed to BeginRead travels as the async state and gets the byte count; 0
-		/// means the peer closed.
+		/// means the peer closed, the connection was reset or the session was stopped.
 		/// </summary>
 		private void BeginRead_Callback(IAsyncResult result) {
 			if (result.AsyncState is ReadCallback == false)
 				throw new InvalidOperationException();
 
 			var callback = result.AsyncState as ReadCallback;
+			int bytesRead;
 
-			callback(stream.EndRead(result));
+			try {
+				bytesRead = stream.EndRead(result);
+			} catch (Exception e) when (e is IOException || e is ObjectDisposedException) {
+				bytesRead = 0;
+			}
+			callback(bytesRead);
 		}
 		// **
 		// ReadLine
@@ -160,8 +166,16 @@ namespace FtpServer.Net {
 			// EndInvoke must be called on the same delegate instance that started the call.
 			var readLine = (result as AsyncResult).AsyncDelegate as Func<string>;
 
-			// The callback receives null when the client has closed the connection.
-			callback(readLine.EndInvoke(result));
+			// The callback receives null when the client has closed the connection, the connection
+			// was reset or the session was stopped.
+			string line;
+
+			try {
+				line = readLine.EndInvoke(result);
+			} catch (Exception e) when (e is IOException || e is ObjectDisposedException) {
+				line = null;
+			}
+			callback(line);
 		}
 
 		// **
@@ -182,9 +196,13 @@ namespace FtpServer.Net {
 
 			var callback = result.AsyncState as WriteCallback;
 
-			// EndWrite is called before the callback, so a write failure surfaces here and skips
-			// the callback.
-			stream.EndWrite(result);
+			// EndWrite is called before the callback, so a write failure (a reset connection or a
+			// stopped session) skips the callback.
+			try {
+				stream.EndWrite(result);
+			} catch (Exception e) when (e is IOException || e is ObjectDisposedException) {
+				return;
+			}
 			callback();
 		}
 
@@ -199,10 +217,12 @@ namespace FtpServer.Net {
 		}
 
 		protected virtual void Dispose(bool disposing) {
+			if (disposing)
+				Stop();
 		}
 
 		public void Dispose() {
-			Dispose(false);
+			Dispose(true);
 		}
 
 		private void RunProcess(object obj) {

@@ -23,7 +23,8 @@ namespace FtpServer.Net.Ftp {
     }
 
     /// <summary>
-    /// A fresh event is made for each run; Join waits on it while the long part is running.
+    /// A fresh event is made for each run; Join waits on it while the long part is running. It is
+    /// closed at once when the quick part refuses the run.
     /// </summary>
     public override void Handle() {
       running = true;
@@ -31,8 +32,11 @@ namespace FtpServer.Net.Ftp {
       joinEvent = new ManualResetEvent(false);
       if (HandleImpl())
         ThreadPool.QueueUserWorkItem(HandleLong);
-      else
+      else {
         running = false;
+        joinEvent.Close();
+        joinEvent = null;
+      }
     }
 
     private void HandleLong(object state) {
@@ -56,13 +60,17 @@ namespace FtpServer.Net.Ftp {
     }
 
     /// <summary>
-    /// Returns at once if no long part is running or Abort was called.
+    /// Returns at once if no long part is running or Abort was called. An event that the finishing
+    /// long part has closed meanwhile means it has ended.
     /// </summary>
     public void Join() {
       var event_ = joinEvent;
 
       if (event_ != null && !aborted)
-        event_.WaitOne();
+        try {
+          event_.WaitOne();
+        } catch (ObjectDisposedException) {
+        }
     }
 
     protected virtual void Dispose(bool disposing) {}
