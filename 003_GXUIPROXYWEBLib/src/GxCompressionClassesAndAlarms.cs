@@ -76,7 +76,7 @@ namespace GXUIPROXYWEBLib
     /// IDispatch slots, and late-bound calls go by DispId. Any member added here has to keep both
     /// matching the native type library.
     /// </summary>
-    [InterfaceType(ComInterfaceType.InterfaceIsDual), TypeLibType((short) 0x1040), Guid("3DF4C3BC-657E-4DA0-AC2B-8E66DE178837"), ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsDual), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("3DF4C3BC-657E-4DA0-AC2B-8E66DE178837"), ComImport]
     public interface IGxActiMpeg4VideoCompression
     {
         /// <summary>
@@ -92,7 +92,7 @@ namespace GXUIPROXYWEBLib
     /// CreateInstance and Destroy are separate calls from the wrapper's own lifetime, so releasing
     /// the wrapper does not by itself run Destroy.
     /// </summary>
-    [TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual), Guid("1A82228F-8C78-4093-995B-47B6CBF43F72"), ComImport]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual), Guid("1A82228F-8C78-4093-995B-47B6CBF43F72"), ComImport]
     public interface IGxAlarmData
     {
         [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
@@ -140,35 +140,35 @@ namespace GXUIPROXYWEBLib
         void Reset();
     }
 
-    [Guid("2A8DD196-1528-4335-AE1E-78B932EE3901"), TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual), ComImport]
+    [Guid("2A8DD196-1528-4335-AE1E-78B932EE3901"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual), ComImport]
     public interface IGxArecontH264VideoCompression
     {
         [DispId(20), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void SaveCompressionChanges();
     }
 
-    [TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual), Guid("03EFD426-0688-4AD3-95ED-7D9875F25A53"), ComImport]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual), Guid("03EFD426-0688-4AD3-95ED-7D9875F25A53"), ComImport]
     public interface IGxArecontMjpegVideoCompression
     {
         [DispId(20), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void SaveCompressionChanges();
     }
 
-    [InterfaceType(ComInterfaceType.InterfaceIsDual), TypeLibType((short) 0x1040), Guid("8E2F1874-2E55-4CCE-9E95-E5C1310F15C4"), ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsDual), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("8E2F1874-2E55-4CCE-9E95-E5C1310F15C4"), ComImport]
     public interface IGxAxisH264VideoCompression
     {
         [DispId(20), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void SaveCompressionChanges();
     }
 
-    [Guid("048E4F8E-0F22-4509-9BCF-F80A533FE6E9"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeLibType((short) 0x1040), ComImport]
+    [Guid("048E4F8E-0F22-4509-9BCF-F80A533FE6E9"), InterfaceType(ComInterfaceType.InterfaceIsDual), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), ComImport]
     public interface IGxAxisJpegVideoCompression
     {
         [DispId(20), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void SaveCompressionChanges();
     }
 
-    [Guid("8C8C6748-F898-4C29-8DE7-1A0A0694467C"), TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual), ComImport]
+    [Guid("8C8C6748-F898-4C29-8DE7-1A0A0694467C"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual), ComImport]
     public interface IGxAxisMpeg4VideoCompression
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(20)]

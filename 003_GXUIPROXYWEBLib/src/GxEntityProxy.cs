@@ -5,10 +5,9 @@ namespace GXUIPROXYWEBLib
 {
     /// <summary>
     /// Members of a ComImport interface map to vtable slots in declaration order, so never reorder,
-    /// insert or remove them; the DispIds only govern late-bound calls. TypeLibType 0x1040 combines
-    /// the dual and dispatchable flags.
+    /// insert or remove them; the DispIds only govern late-bound calls.
     /// </summary>
-    [ComImport, TypeLibType((short)0x1040), Guid("7429973E-7497-43C4-94DE-98C6716DD9E4")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("7429973E-7497-43C4-94DE-98C6716DD9E4")]
     public interface IGxEntityProxy
     {
         /// <summary>
@@ -131,10 +130,10 @@ namespace GXUIPROXYWEBLib
         [DispId(0x3b2)]
         void SetEncoderRetention([In, MarshalAs(UnmanagedType.BStr)] string in_bstrEncoderGuid, [In] uint in_nRetentionPeriod, [In] bool in_vbAutomaticCleanUp);
         /// <summary>
-        /// TypeLibFunc 0x40 marks this method hidden in the type library. It can still be called.
+        /// The method is hidden in the type library. It can still be called.
         /// </summary>
         [DispId(0x3f4)]
-        [TypeLibFunc((short)0x40)]
+        [TypeLibFunc(TypeLibFuncFlags.FHidden)]
         int IsCapabilitySupported([In] uint nCaps);
         [DispId(0x3fd)]
         void SetDeviceMulticastSettings([In, MarshalAs(UnmanagedType.Struct)] object in_pbstrAddress, [In, MarshalAs(UnmanagedType.Struct)] object in_nPort);
@@ -166,7 +165,7 @@ namespace GXUIPROXYWEBLib
         void InsertVMSequenceCamera([In] int in_nIndex, [In, MarshalAs(UnmanagedType.BStr)] string in_bstrCameraGuid, [In] int in_nDwell, [In] int in_nCommandType, [In] int in_nCommandValue, [In] int in_nAuxNumber, [In] int in_nAuxState);
     }
 
-    [ComImport, Guid("38EC5B23-34CF-43B2-99E5-01CC02C95050"), TypeLibType((short)0x1040)]
+    [ComImport, Guid("38EC5B23-34CF-43B2-99E5-01CC02C95050"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IGxLantedorMpeg4VideoCompression
     {
         /// <summary>
@@ -177,28 +176,28 @@ namespace GXUIPROXYWEBLib
         void SaveCompressionChanges();
     }
 
-    [ComImport, Guid("7D6FEA16-E69A-4D1C-B4DE-80CEACA0D02A"), TypeLibType((short)0x1040)]
+    [ComImport, Guid("7D6FEA16-E69A-4D1C-B4DE-80CEACA0D02A"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IGxIQeyeH264VideoCompression
     {
         [DispId(20)]
         void SaveCompressionChanges();
     }
 
-    [ComImport, Guid("6079ABBF-7A6D-4A3F-A8C1-3D124E45A461"), TypeLibType((short)0x1040)]
+    [ComImport, Guid("6079ABBF-7A6D-4A3F-A8C1-3D124E45A461"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IGxGEMpeg4VideoCompression
     {
         [DispId(20)]
         void SaveCompressionChanges();
     }
 
-    [ComImport, TypeLibType((short)0x1040), Guid("0C477334-DC52-44C0-8ACC-7BEF71742587")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("0C477334-DC52-44C0-8ACC-7BEF71742587")]
     public interface IGxLantedorH264VideoCompression
     {
         [DispId(20)]
         void SaveCompressionChanges();
     }
 
-    [ComImport, TypeLibType((short)0x1040), Guid("6485FCB4-E89A-4DC6-9378-719A583F83D1")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("6485FCB4-E89A-4DC6-9378-719A583F83D1")]
     public interface IGxJpegVideoCompression
     {
         [DispId(20)]
@@ -208,7 +207,7 @@ namespace GXUIPROXYWEBLib
     /// <summary>
     /// Extending IEnumerable lets foreach iterate the list over COM.
     /// </summary>
-    [ComImport, TypeLibType((short)0x1040), Guid("A4EE1F85-96A2-49A4-A5BE-C66AB6CAFFD9")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("A4EE1F85-96A2-49A4-A5BE-C66AB6CAFFD9")]
     public interface IGxGuidList : IEnumerable
     {
         /// <summary>
@@ -233,42 +232,42 @@ namespace GXUIPROXYWEBLib
         void EraseAll();
     }
 
-    [ComImport, TypeLibType((short)0x1040), Guid("B72D7452-B32B-4ABC-B61F-7D3C7809803C")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("B72D7452-B32B-4ABC-B61F-7D3C7809803C")]
     public interface IGxJpegMotionVideoCompression
     {
         [DispId(20)]
         void SaveCompressionChanges();
     }
 
-    [ComImport, Guid("7F40AC75-F97F-4B9F-8C77-9F78745BABE2"), TypeLibType((short)0x1040)]
+    [ComImport, Guid("7F40AC75-F97F-4B9F-8C77-9F78745BABE2"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IGxLantedorMjpegVideoCompression
     {
         [DispId(20)]
         void SaveCompressionChanges();
     }
 
-    [ComImport, Guid("F3F1DB59-29D2-4450-98A6-8A37D7068714"), TypeLibType((short)0x1040)]
+    [ComImport, Guid("F3F1DB59-29D2-4450-98A6-8A37D7068714"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IGxGEJpeg2000VideoCompression
     {
         [DispId(20)]
         void SaveCompressionChanges();
     }
 
-    [ComImport, Guid("4610F962-44D7-4935-9259-944493B7AB61"), TypeLibType((short)0x1040)]
+    [ComImport, Guid("4610F962-44D7-4935-9259-944493B7AB61"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IGxIQeyeMjpegVideoCompression
     {
         [DispId(20)]
         void SaveCompressionChanges();
     }
 
-    [ComImport, TypeLibType((short)0x1040), Guid("2732AB67-9B1A-48B0-8C16-01CF0F246F76")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("2732AB67-9B1A-48B0-8C16-01CF0F246F76")]
     public interface IGxGEWaveletVideoCompression
     {
         [DispId(20)]
         void SaveCompressionChanges();
     }
 
-    [ComImport, Guid("AD27D3CF-EC0F-4434-ABC8-09BE3F7832D3"), TypeLibType((short)0x1040)]
+    [ComImport, Guid("AD27D3CF-EC0F-4434-ABC8-09BE3F7832D3"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IGxIPixJpegVideoCompression
     {
         [DispId(20)]

@@ -20,12 +20,12 @@ namespace GXUIPROXYWEBLib
     {
     }
 
-    [ComImport, Guid("AE1EB993-8019-4899-85BE-BE9D9BCAE8A2"), TypeLibType((short) 0x1040)]
+    [ComImport, Guid("AE1EB993-8019-4899-85BE-BE9D9BCAE8A2"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface GxGuidList : IGxGuidList
     {
     }
 
-    [ComImport, Guid("E743A71B-1E1B-43CB-83CF-9B2A34FB5987"), TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [ComImport, Guid("E743A71B-1E1B-43CB-83CF-9B2A34FB5987"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IGxVCSMpeg2VideoCompression
     {
         [DispId(20)]
@@ -37,7 +37,7 @@ namespace GXUIPROXYWEBLib
     {
     }
 
-    [ComImport, Guid("65AA9804-9031-4948-8452-894393F4AEDC"), TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [ComImport, Guid("65AA9804-9031-4948-8452-894393F4AEDC"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IGxVCSMpeg4VideoCompression
     {
         [DispId(20)]
@@ -49,7 +49,7 @@ namespace GXUIPROXYWEBLib
     {
     }
 
-    [ComImport, Guid("28527539-817F-441E-B76D-C0569EF24246"), TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [ComImport, Guid("28527539-817F-441E-B76D-C0569EF24246"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IGxVSIPMpeg4VideoCompression
     {
         [DispId(1)]
@@ -65,7 +65,7 @@ namespace GXUIPROXYWEBLib
     {
     }
 
-    [ComImport, Guid("0D2D3F9B-8467-4419-856D-AF5F70FC5458"), TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [ComImport, Guid("0D2D3F9B-8467-4419-856D-AF5F70FC5458"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IGxVideoCompression
     {
         [DispId(1)]
@@ -79,7 +79,7 @@ namespace GXUIPROXYWEBLib
     {
     }
 
-    [ComImport, Guid("C62A6DA6-0B4E-463D-9BAF-4B02078F357C"), TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [ComImport, Guid("C62A6DA6-0B4E-463D-9BAF-4B02078F357C"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IGxVivotekMjpegVideoCompression
     {
         [DispId(20)]
@@ -91,7 +91,7 @@ namespace GXUIPROXYWEBLib
     {
     }
 
-    [ComImport, Guid("132BDD66-93A8-4A0D-9D90-B6C5188AD9EC"), TypeLibType((short) 0x1040), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [ComImport, Guid("132BDD66-93A8-4A0D-9D90-B6C5188AD9EC"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IGxVivotekMpeg4VideoCompression
     {
         [DispId(1)]
