@@ -53,42 +53,42 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Greeting()
         {
-            return new FtpReply(220, Resources.FtpReply_220); // 220
+            return new FtpReply(220, Resources.FtpReply_220);
         }
 
         public static FtpReply UnrecognizedCommand()
         {
-            return new FtpReply(500, Resources.FtpReply_500); // 500
+            return new FtpReply(500, Resources.FtpReply_500);
         }
 
         public static FtpReply SyntaxError()
         {
-            return new FtpReply(501, Resources.FtpReply_501); // 501
+            return new FtpReply(501, Resources.FtpReply_501);
         }
 
         public static FtpReply SuperfluousCommand()
         {
-            return new FtpReply(202, Resources.FtpReply_202); // 202
+            return new FtpReply(202, Resources.FtpReply_202);
         }
 
         public static FtpReply CommandNotImplemented()
         {
-            return new FtpReply(502, Resources.FtpReply_502); // 502
+            return new FtpReply(502, Resources.FtpReply_502);
         }
 
         public static FtpReply BadSequence()
         {
-            return new FtpReply(503, Resources.FtpReply_503); // 503
+            return new FtpReply(503, Resources.FtpReply_503);
         }
 
         public static FtpReply ParameterNotImplemented()
         {
-            return new FtpReply(504, Resources.FtpReply_504); // 504
+            return new FtpReply(504, Resources.FtpReply_504);
         }
 
         public static FtpReply NeedAuthentication()
         {
-            return new FtpReply(530, Resources.FtpReply_530); // 530
+            return new FtpReply(530, Resources.FtpReply_530);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply NeedPassword()
         {
-            return new FtpReply(331, Resources.FtpReply_331); // 331
+            return new FtpReply(331, Resources.FtpReply_331);
         }
 
         /// <summary>
@@ -104,12 +104,12 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply NeedAccount()
         {
-            return new FtpReply(332, Resources.FtpReply_332); // 332
+            return new FtpReply(332, Resources.FtpReply_332);
         }
 
         public static FtpReply LoginSuccessful()
         {
-            return new FtpReply(230, Resources.FtpReply_230); // 230
+            return new FtpReply(230, Resources.FtpReply_230);
         }
 
         /// <summary>
@@ -118,52 +118,52 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Reply150()
         {
-            return new FtpReply(150, Resources.FtpReply_150); // 150
+            return new FtpReply(150, Resources.FtpReply_150);
         }
 
         public static FtpReply Reply200()
         {
-            return new FtpReply(200, Resources.FtpReply_200); // 200
+            return new FtpReply(200, Resources.FtpReply_200);
         }
 
         public static FtpReply Reply211()
         {
-            return new FtpReply(211, Resources.FtpReply_211); // 211
+            return new FtpReply(211, Resources.FtpReply_211);
         }
 
         public static FtpReply Reply212()
         {
-            return new FtpReply(212, Resources.FtpReply_212); // 212
+            return new FtpReply(212, Resources.FtpReply_212);
         }
 
         public static FtpReply Reply213()
         {
-            return new FtpReply(213, Resources.FtpReply_213); // 213
+            return new FtpReply(213, Resources.FtpReply_213);
         }
 
         public static FtpReply Reply214()
         {
-            return new FtpReply(214, Resources.FtpReply_214); // 214
+            return new FtpReply(214, Resources.FtpReply_214);
         }
 
         public static FtpReply Reply215()
         {
-            return new FtpReply(215, Resources.FtpReply_215); // 215
+            return new FtpReply(215, Resources.FtpReply_215);
         }
 
         public static FtpReply Reply221()
         {
-            return new FtpReply(221, Resources.FtpReply_221); // 221
+            return new FtpReply(221, Resources.FtpReply_221);
         }
 
         public static FtpReply Reply225()
         {
-            return new FtpReply(225, Resources.FtpReply_225); // 225
+            return new FtpReply(225, Resources.FtpReply_225);
         }
 
         public static FtpReply Reply226()
         {
-            return new FtpReply(226, Resources.FtpReply_226); // 226
+            return new FtpReply(226, Resources.FtpReply_226);
         }
 
         /// <summary>
@@ -171,12 +171,12 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Reply227(string ipPort)
         {
-            return new FtpReply(227, Resources.FtpReply_227 + " (" + ipPort + ")"); // 227
+            return new FtpReply(227, Resources.FtpReply_227 + " (" + ipPort + ")");
         }
 
         public static FtpReply Reply250()
         {
-            return new FtpReply(250, Resources.FtpReply_250); // 250
+            return new FtpReply(250, Resources.FtpReply_250);
         }
 
         /// <summary>
@@ -185,22 +185,22 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Reply257(string path)
         {
-            return new FtpReply(257, string.Format(Resources.FtpReply_257, "\"" + path.Replace("\"", "\"\"") + "\"")); // 257
+            return new FtpReply(257, string.Format(Resources.FtpReply_257, "\"" + path.Replace("\"", "\"\"") + "\""));
         }
 
         public static FtpReply Reply350()
         {
-            return new FtpReply(350, Resources.FtpReply_350); // 350
+            return new FtpReply(350, Resources.FtpReply_350);
         }
 
         public static FtpReply Reply421()
         {
-            return new FtpReply(421, Resources.FtpReply_421); // 421
+            return new FtpReply(421, Resources.FtpReply_421);
         }
 
         public static FtpReply Reply425()
         {
-            return new FtpReply(425, Resources.FtpReply_425); // 425
+            return new FtpReply(425, Resources.FtpReply_425);
         }
 
         /// <summary>
@@ -208,37 +208,37 @@ namespace FtpServer.Net.Ftp
         /// </summary>
         public static FtpReply Reply426()
         {
-            return new FtpReply(426, Resources.FtpReply_426); // 426
+            return new FtpReply(426, Resources.FtpReply_426);
         }
 
         public static FtpReply Reply450()
         {
-            return new FtpReply(450, Resources.FtpReply_450); // 450
+            return new FtpReply(450, Resources.FtpReply_450);
         }
 
         public static FtpReply Reply451()
         {
-            return new FtpReply(451, Resources.FtpReply_451); // 451
+            return new FtpReply(451, Resources.FtpReply_451);
         }
 
         public static FtpReply Reply452()
         {
-            return new FtpReply(452, Resources.FtpReply_452); // 452
+            return new FtpReply(452, Resources.FtpReply_452);
         }
 
         public static FtpReply Reply550()
         {
-            return new FtpReply(550, Resources.FtpReply_550); // 550
+            return new FtpReply(550, Resources.FtpReply_550);
         }
 
         public static FtpReply Reply552()
         {
-            return new FtpReply(552, Resources.FtpReply_552); // 552
+            return new FtpReply(552, Resources.FtpReply_552);
         }
 
         public static FtpReply Reply553()
         {
-            return new FtpReply(553, Resources.FtpReply_553); // 553
+            return new FtpReply(553, Resources.FtpReply_553);
         }
     }
 }
