@@ -3,6 +3,7 @@
 // advised sinks by cookie and raises an event by calling that method of every advised sink.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
@@ -31,7 +32,7 @@ namespace GXUIPROXYWEBLib.Stubs
             _IGxUIProxyVBEvents[] advised;
 
             lock (sinks)
-                advised = new List<_IGxUIProxyVBEvents>(sinks.Values).ToArray();
+                advised = sinks.Values.ToArray();
             foreach (var sink in advised)
                 method.Invoke(sink, args);
         }

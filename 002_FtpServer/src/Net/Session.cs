@@ -225,7 +225,7 @@ namespace FtpServer.Net {
 			Dispose(true);
 		}
 
-		private void RunProcess(object obj) {
+		private void RunProcess(object state) {
       Process();
     }
 	}
