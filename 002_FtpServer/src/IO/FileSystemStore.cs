@@ -45,7 +45,7 @@ namespace FtpServer.IO {
 			try {
 				Directory.CreateDirectory(VirtualToLocal(virtualPath));
 				return true;
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
+			} catch (Exception e) when (IsStoreError(e)) {
 				return false;
 			}
 		}
@@ -70,7 +70,7 @@ namespace FtpServer.IO {
 			try {
 				Directory.Delete(VirtualToLocal(virtualPath), recursive);
 				return true;
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
+			} catch (Exception e) when (IsStoreError(e)) {
 				return false;
 			}
 		}
@@ -87,7 +87,7 @@ namespace FtpServer.IO {
 			try {
 				File.Delete(VirtualToLocal(virtualPath));
 				return true;
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
+			} catch (Exception e) when (IsStoreError(e)) {
 				return false;
 			}
 		}
@@ -151,7 +151,7 @@ namespace FtpServer.IO {
 			// Null when the file can't be opened as asked.
 			try {
 				return File.Open(VirtualToLocal(virtualPath), mode, access, share);
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
+			} catch (Exception e) when (IsStoreError(e)) {
 				return null;
 			}
 		}
@@ -172,9 +172,16 @@ namespace FtpServer.IO {
 				else
 					Directory.Move(source, destination);
 				return true;
-			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException) {
+			} catch (Exception e) when (IsStoreError(e)) {
 				return false;
 			}
+		}
+
+		/// <summary>
+		/// The failures of the host's filesystem that the store answers with false or null.
+		/// </summary>
+		private static bool IsStoreError(Exception e) {
+			return e is IOException || e is UnauthorizedAccessException || e is NotSupportedException;
 		}
 
 		/// <summary>
